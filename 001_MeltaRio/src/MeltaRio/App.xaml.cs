@@ -6,7 +6,6 @@ using System.Windows;
 using System.Threading;
 
 using ACT.ActMapIxtador;
-using MeltaRio.Views.Dialogs;
 using MeltaRio.Views;
 using ACT.Utilities;
 using ACT.Win32Api;
@@ -91,6 +90,39 @@ namespace MeltaRio
                 GdiplusStartupOutput gdiplusStartupOutput = default(GdiplusStartupOutput);
 
                 ApiMethods.GdiplusStartup(ref token_, ref gdiplusStartupInput, ref gdiplusStartupOutput);
+
+                // 地図用キャッシュフォルダの作成
+                try
+                {
+                    Global.CachePath = Path.Combine(Global.LocalApplicationDataPath, "Cache");
+                    Directory.CreateDirectory(Global.CachePath);
+                }
+                catch (Exception ex)
+                {
+                    Logger.Write(LogEntryType.Error, 1005, Log.CreateCacheFolderFailed, ex);
+                    WpfUtilities.ShowErrorMessage(null, Message.CreateCacheFolderFailed, Caption.Error);
+                    Shutdown();
+                    return;
+                }
+
+                // 地図ライブラリのロード
+                var loaded = false;
+                try
+                {
+                    Global.ActMapIxtador = new ActMapIxtadorLibrary(Global.StartUpPath);
+                    loaded = Global.ActMapIxtador.InitializeLib();
+                }
+                catch (Exception ex)
+                {
+                    Logger.Write(LogEntryType.Error, 1006, Log.LoadFrd40Failed, ex);
+                }
+                if (!loaded)
+                {
+                    WpfUtilities.ShowErrorMessage(null, Message.LoadFrd40Failed, Caption.Error);
+                    Shutdown();
+                    return;
+                }
+                Global.ItrfObj = Global.ActMapIxtador.CreateItrfObject();
 
                 base.OnStartup(e);
                 MainWindow mainWindow = new MainWindow();

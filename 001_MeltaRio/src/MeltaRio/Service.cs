@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using MeltaRio.AdminService;
-using MeltaRio.Interop;
 using MeltaRio.Views;
 using MeltaRio.Properties;
 using System.Net;
@@ -522,6 +521,18 @@ namespace MeltaRio
 			}
 
 			return true;
+		}
+
+		/// <summary>
+		/// 計算前のユーザ情報をチェックします（発着マトリクス作成）。
+		/// </summary>
+		/// <param name="calcNumAdd">今回の計算回数</param>
+		/// <param name="requireMessage">残存計算回数の不足・実行確認メッセージを表示する場合 true</param>
+		/// <param name="dialog">進捗ウィンドウ</param>
+		/// <returns>成功／失敗</returns>
+		public static bool CheckUserInfoPrev(int calcNumAdd, bool requireMessage, ProgressWindow dialog)
+		{
+			return CheckUserInfoPrev(false, requireMessage, calcNumAdd, dialog);
 		}
 
 		/// <summary>

@@ -16,7 +16,6 @@ using MeltaRio.Views;
 using ACT.Utilities;
 using ACT.Utilities.Crypto;
 using System.Printing;
-using MeltaRio.Controls;
 
 namespace MeltaRio
 {
@@ -550,6 +549,7 @@ namespace MeltaRio
             CalcCircleParam = new CalcCircleParam();
             CalcMatrixParam = new CalcMatrixParam();
             CalcOptPointParam = new CalcOptPointParam();
+            AddressSearchParam = new AddressSearchParam();
             // -1 zoom level works as a "not set yet" value for the map.
             ZoomLevel = -1;
             var iconStyle = new IconStyle()

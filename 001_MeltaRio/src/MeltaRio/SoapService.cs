@@ -3,7 +3,7 @@ using System.Web.Services.Protocols;
 using MeltaRio.AdminService;
 using MeltaRio.DcService;
 using MeltaRio.GeoService;
-using BRAVEDOR.Utilities;
+using ACT.Utilities;
 
 namespace MeltaRio {
 
@@ -234,7 +234,7 @@ namespace MeltaRio
 		public void SetUrl(string url, bool ssl)
 		{
 			// ChangeProtocol switches the URL between http and https according to the ssl flag.
-			Url = BravedorUtilities.ChangeProtocol(url, ssl);
+			Url = ActUtilities.ChangeProtocol(url, ssl);
 		}
 
 		/// <summary>
@@ -260,12 +260,12 @@ namespace MeltaRio
 	using System.Net;
 	using System.Security.Authentication;
 	using MeltaRio.DcService;
-	using BRAVEDOR.Utilities;
+	using ACT.Utilities;
 
 	/// <summary>
 	/// GCSoapサービスの定義を隠蔽するクラス。
 	/// </summary>
-	public class BravedorDcws2 : ACTDCWS
+	public class ActDcws2 : ACTDCWS
 	{
 		#region メソッド
 
@@ -273,7 +273,7 @@ namespace MeltaRio
 		/// コンストラクタ
 		/// </summary>
 		/// <param name="url"></param>
-		public BravedorDcws2(string url)
+		public ActDcws2(string url)
 		{
 			// The URL is applied through SetUrl, so an empty URL still yields a usable instance. A
 			// proxy failure throws ProxyException.
@@ -303,7 +303,7 @@ namespace MeltaRio
 			{
 				// The scheme is chosen from the user's SSL setting, so the configured URL may be
 				// written with either http or https.
-				Url = BravedorUtilities.ChangeProtocol(url, Global.Settings.User.SslMode);
+				Url = ActUtilities.ChangeProtocol(url, Global.Settings.User.SslMode);
 			}
 		}
 
@@ -335,7 +335,7 @@ namespace MeltaRio
 				//出発地・経由地・目的地の座標を世界測地系から日本測地系へ変換する
 				foreach (var tmpLoc in locs)
 				{
-					var convertLonLat = BravedorUtilities.ConvertTempJgd2000(tmpLoc.Lon, tmpLoc.Lat);
+					var convertLonLat = ActUtilities.ConvertTempJgd2000(tmpLoc.Lon, tmpLoc.Lat);
 					tmpLoc.Lon = convertLonLat.Item1;
 					tmpLoc.Lat = convertLonLat.Item2;
 				}
@@ -355,13 +355,13 @@ namespace MeltaRio
 				//各座標値の世界測地系へ変換
 				foreach (var tmpLoc in locs)
 				{
-					var convertLonLat = BravedorUtilities.RestoreTempJgd2000(tmpLoc.Lon, tmpLoc.Lat);
+					var convertLonLat = ActUtilities.RestoreTempJgd2000(tmpLoc.Lon, tmpLoc.Lat);
 					tmpLoc.Lon = convertLonLat.Item1;
 					tmpLoc.Lat = convertLonLat.Item2;
 				}
 				foreach (var tmpRn in rns)
 				{
-					var convertLonLat = BravedorUtilities.RestoreTempJgd2000(tmpRn.Lon, tmpRn.Lat);
+					var convertLonLat = ActUtilities.RestoreTempJgd2000(tmpRn.Lon, tmpRn.Lat);
 					// When the restored route coordinate is the string "0", it is replaced with an
 					// empty string, so route nodes without a position come back blank rather than
 					// as a zero coordinate.
@@ -370,7 +370,7 @@ namespace MeltaRio
 				}
 				foreach (var tmpPnt in pnts)
 				{
-					var convertLonLat = BravedorUtilities.RestoreTempJgd2000(tmpPnt.Lon, tmpPnt.Lat);
+					var convertLonLat = ActUtilities.RestoreTempJgd2000(tmpPnt.Lon, tmpPnt.Lat);
 					tmpPnt.Lon = convertLonLat.Item1;
 					tmpPnt.Lat = convertLonLat.Item2;
 				}
@@ -400,7 +400,7 @@ namespace MeltaRio
 				//出発地・経由地・目的地の座標を世界測地系から日本測地系へ変換する
 				foreach (var tmpLoc in locs)
 				{
-					var convertLonLat = BravedorUtilities.ConvertTempJgd2000(tmpLoc.Lon, tmpLoc.Lat);
+					var convertLonLat = ActUtilities.ConvertTempJgd2000(tmpLoc.Lon, tmpLoc.Lat);
 					tmpLoc.Lon = convertLonLat.Item1;
 					tmpLoc.Lat = convertLonLat.Item2;
 				}
@@ -415,19 +415,19 @@ namespace MeltaRio
 				//各座標値の世界測地系へ変換
 				foreach (var tmpLoc in locs)
 				{
-					var convertLonLat = BravedorUtilities.RestoreTempJgd2000(tmpLoc.Lon, tmpLoc.Lat);
+					var convertLonLat = ActUtilities.RestoreTempJgd2000(tmpLoc.Lon, tmpLoc.Lat);
 					tmpLoc.Lon = convertLonLat.Item1;
 					tmpLoc.Lat = convertLonLat.Item2;
 				}
 				foreach (var tmpRn in rns)
 				{
-					var convertLonLat = BravedorUtilities.RestoreTempJgd2000(tmpRn.Lon, tmpRn.Lat);
+					var convertLonLat = ActUtilities.RestoreTempJgd2000(tmpRn.Lon, tmpRn.Lat);
 					tmpRn.Lon = (convertLonLat.Item1 != "0") ? convertLonLat.Item1 : "";
 					tmpRn.Lat = (convertLonLat.Item2 != "0") ? convertLonLat.Item2 : "";
 				}
 				foreach (var tmpPnt in pnts)
 				{
-					var convertLonLat = BravedorUtilities.RestoreTempJgd2000(tmpPnt.Lon, tmpPnt.Lat);
+					var convertLonLat = ActUtilities.RestoreTempJgd2000(tmpPnt.Lon, tmpPnt.Lat);
 					tmpPnt.Lon = convertLonLat.Item1;
 					tmpPnt.Lat = convertLonLat.Item2;
 				}
@@ -452,7 +452,7 @@ namespace MeltaRio
 			{//送信時には日本測地系であることを伝える
 				param.Datum = 1;
 				//出発地・経由地・目的地の座標を世界測地系から日本測地系へ変換する
-				var convertLonLat = BravedorUtilities.ConvertTempJgd2000(param.StartPnt.Lon, param.StartPnt.Lat);
+				var convertLonLat = ActUtilities.ConvertTempJgd2000(param.StartPnt.Lon, param.StartPnt.Lat);
 				param.StartPnt.Lon = convertLonLat.Item1;
 				param.StartPnt.Lat = convertLonLat.Item2;
 			}
@@ -463,7 +463,7 @@ namespace MeltaRio
 			{//ダウンロードする座標を世界測地系を使用していたら、戻す処理を入れる
 				param.Datum = 2;	//世界測地系に戻しておく
 				//各座標値の世界測地系へ変換
-				var convertLonLat = BravedorUtilities.RestoreTempJgd2000(param.StartPnt.Lon, param.StartPnt.Lat);
+				var convertLonLat = ActUtilities.RestoreTempJgd2000(param.StartPnt.Lon, param.StartPnt.Lat);
 				param.StartPnt.Lon = convertLonLat.Item1;
 				param.StartPnt.Lat = convertLonLat.Item2;
 				foreach (var tmpPnt in polygons)
@@ -472,7 +472,7 @@ namespace MeltaRio
 					// exactly as received. Only points with both values non-zero are converted.
 					if (tmpPnt.Lon != "0" && tmpPnt.Lat != "0")
 					{
-						var polyConvertLonLat = BravedorUtilities.RestoreTempJgd2000(tmpPnt.Lon, tmpPnt.Lat);
+						var polyConvertLonLat = ActUtilities.RestoreTempJgd2000(tmpPnt.Lon, tmpPnt.Lat);
 						tmpPnt.Lon = polyConvertLonLat.Item1;
 						tmpPnt.Lat = polyConvertLonLat.Item2;
 					}
@@ -497,13 +497,13 @@ namespace MeltaRio
 			{//送信時には日本測地系であることを伝える
 				param.Datum = 1;
 				//出発地・経由地・目的地の座標を世界測地系から日本測地系へ変換する
-				var convertLonLat = BravedorUtilities.ConvertTempJgd2000(param.StartPnt.Lon, param.StartPnt.Lat);
+				var convertLonLat = ActUtilities.ConvertTempJgd2000(param.StartPnt.Lon, param.StartPnt.Lat);
 				param.StartPnt.Lon = convertLonLat.Item1;
 				param.StartPnt.Lat = convertLonLat.Item2;
 
 				foreach (var tmpLoc in locs)
 				{
-					var convert = BravedorUtilities.ConvertTempJgd2000(tmpLoc.Lon, tmpLoc.Lat);
+					var convert = ActUtilities.ConvertTempJgd2000(tmpLoc.Lon, tmpLoc.Lat);
 					tmpLoc.Lon = convert.Item1;
 					tmpLoc.Lat = convert.Item2;
 				}
@@ -516,13 +516,13 @@ namespace MeltaRio
 			{//ダウンロードする座標を世界測地系を使用していたら、戻す処理を入れる
 				param.Datum = 2;	//世界測地系に戻しておく
 				//各座標値の世界測地系へ変換
-				var convertLonLat = BravedorUtilities.RestoreTempJgd2000(param.StartPnt.Lon, param.StartPnt.Lat);
+				var convertLonLat = ActUtilities.RestoreTempJgd2000(param.StartPnt.Lon, param.StartPnt.Lat);
 				param.StartPnt.Lon = convertLonLat.Item1;
 				param.StartPnt.Lat = convertLonLat.Item2;
 
 				foreach (var tmpLoc in locs)
 				{
-					var convert = BravedorUtilities.RestoreTempJgd2000(tmpLoc.Lon, tmpLoc.Lat);
+					var convert = ActUtilities.RestoreTempJgd2000(tmpLoc.Lon, tmpLoc.Lat);
 					tmpLoc.Lon = convert.Item1;
 					tmpLoc.Lat = convert.Item2;
 				}
@@ -551,7 +551,7 @@ namespace MeltaRio
 				//出発地・経由地・目的地の座標を世界測地系から日本測地系へ変換する
 				foreach (var tmpLoc in pnts)
 				{
-					var convert = BravedorUtilities.ConvertTempJgd2000(tmpLoc.Lon, tmpLoc.Lat);
+					var convert = ActUtilities.ConvertTempJgd2000(tmpLoc.Lon, tmpLoc.Lat);
 					tmpLoc.Lon = convert.Item1;
 					tmpLoc.Lat = convert.Item2;
 				}
@@ -578,7 +578,7 @@ namespace MeltaRio
 			if (Global.Settings.Datum == 2)
 			{//ダウンロードする座標を世界測地系を使用していたら、戻す処理を入れる
 				//各座標値の世界測地系へ変換
-				var convertLonLat = BravedorUtilities.RestoreTempJgd2000(resultPnt.Lon, resultPnt.Lat);
+				var convertLonLat = ActUtilities.RestoreTempJgd2000(resultPnt.Lon, resultPnt.Lat);
 				resultPnt.Lon = convertLonLat.Item1;
 				resultPnt.Lat = convertLonLat.Item2;
 
@@ -589,7 +589,7 @@ namespace MeltaRio
 					// point is restored without this check.
 					if (tmpPnt.Lon != "0" && tmpPnt.Lat != "0")
 					{
-						var orgConvert = BravedorUtilities.RestoreTempJgd2000(tmpPnt.Lon, tmpPnt.Lat);
+						var orgConvert = ActUtilities.RestoreTempJgd2000(tmpPnt.Lon, tmpPnt.Lat);
 						tmpPnt.Lon = orgConvert.Item1;
 						tmpPnt.Lat = orgConvert.Item2;
 					}
@@ -621,7 +621,7 @@ namespace MeltaRio
 	using System.Net;
 	using System.Security.Authentication;
 	using MeltaRio.GeoService;
-	using BRAVEDOR.Utilities;
+	using ACT.Utilities;
 
 	/// <summary>
 	/// GCSoapサービスの定義を隠蔽するクラス。
@@ -651,7 +651,7 @@ namespace MeltaRio
 		/// <param name="url">URL</param>
 		public void SetUrl(string url)
 		{
-			// The fallback is the same as in BravedorDcws2.SetUrl, using the GCWS placeholder
+			// The fallback is the same as in ActDcws2.SetUrl, using the GCWS placeholder
 			// path.
 			if(string.IsNullOrEmpty(url))
 			{
@@ -659,7 +659,7 @@ namespace MeltaRio
 			}
 			else
 			{
-				Url = BravedorUtilities.ChangeProtocol(url, Global.Settings.User.SslMode);
+				Url = ActUtilities.ChangeProtocol(url, Global.Settings.User.SslMode);
 			}
 		}
 
@@ -684,7 +684,7 @@ namespace MeltaRio
 				//各座標値の世界測地系へ変換
 				foreach (var tmpItem in geoCommand.GeoItems)
 				{
-					var orgConvert = BravedorUtilities.RestoreTempJgd2000(tmpItem.Lon, tmpItem.Lat);
+					var orgConvert = ActUtilities.RestoreTempJgd2000(tmpItem.Lon, tmpItem.Lat);
 					tmpItem.Lon = orgConvert.Item1;
 					tmpItem.Lat = orgConvert.Item2;
 				}

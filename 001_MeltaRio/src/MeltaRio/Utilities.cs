@@ -9,6 +9,7 @@ using ACT.ActMapIxtador;
 using MeltaRio.Models;
 using ACT.Utilities;
 using ACT.XlsBridge;
+using XlsBridge = ACT.XlsBridge;
 using Microsoft.VisualBasic;
 using Datum = MeltaRio.Models.Datum;
 using Int32 = System.Int32;
@@ -147,7 +148,7 @@ namespace MeltaRio {
         /// </summary>
         /// <param name="window">ウィンドウ</param>
         /// <param name="rect">位置やサイズ</param>
-        public static void RestoreWindowBounds(System.Windows.Window window, DcwsClientIxtador.SerializeData.RectExp rect) {
+        public static void RestoreWindowBounds(System.Windows.Window window, MeltaRio.SerializeData.RectExp rect) {
             // ウィンドウの位置を設定する
             if (0.0 <= rect.Left && 0.0 <= rect.Top) {
                 // Manual startup location is set only when both saved edges are non-negative;

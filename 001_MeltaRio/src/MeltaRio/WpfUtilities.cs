@@ -216,15 +216,15 @@ namespace MeltaRio {
                     exstyle |= 0x0001;
                     // Both small and big icons are cleared, and the dialog-modal-frame style is
                     // added, so the title bar shows no icon.
-                    ApiMethods.SendMessage(hwnd, (uint)WindowMessage.WM_SETICON, (IntPtr)WindowIconInfo.ICON_SMALL, IntPtr.Zero);
-                    ApiMethods.SendMessage(hwnd, (uint)WindowMessage.WM_SETICON, (IntPtr)WindowIconInfo.ICON_BIG, IntPtr.Zero);
+                    ApiMethods.SendMessage(hwnd, (uint)WM.SETICON, (IntPtr)WindowIconInfo.ICON_SMALL, IntPtr.Zero);
+                    ApiMethods.SendMessage(hwnd, (uint)WM.SETICON, (IntPtr)WindowIconInfo.ICON_BIG, IntPtr.Zero);
                     ApiMethods.SetWindowLongPtr32(hwnd, (int)WindowExStyle.GWL_EXSTYLE, (IntPtr)exstyle);
                 } else {
                     exstyle = (int)ApiMethods.GetWindowLongPtr64(hwnd, (int)WindowExStyle.GWL_EXSTYLE);
                     // WS_EX_DLGMODALFRAME
                     exstyle |= 0x0001;
-                    ApiMethods.SendMessage(hwnd, (uint)WindowMessage.WM_SETICON, (IntPtr)WindowIconInfo.ICON_SMALL, IntPtr.Zero);
-                    ApiMethods.SendMessage(hwnd, (uint)WindowMessage.WM_SETICON, (IntPtr)WindowIconInfo.ICON_BIG, IntPtr.Zero);
+                    ApiMethods.SendMessage(hwnd, (uint)WM.SETICON, (IntPtr)WindowIconInfo.ICON_SMALL, IntPtr.Zero);
+                    ApiMethods.SendMessage(hwnd, (uint)WM.SETICON, (IntPtr)WindowIconInfo.ICON_BIG, IntPtr.Zero);
                     ApiMethods.SetWindowLongPtr64(hwnd, (int)WindowExStyle.GWL_EXSTYLE, (IntPtr)exstyle);
                 }
             };
@@ -262,11 +262,11 @@ namespace MeltaRio {
                     style = (int)ApiMethods.GetWindowLongPtr32(hwnd, (int)WindowExStyle.GWL_STYLE);
                     // XOR toggles the two boxes instead of clearing them, so a window lacking them
                     // would gain them, and calling this twice restores them.
-                    style = style ^ (int)(WindowStyles.WS_MINIMIZEBOX | WindowStyles.WS_MAXIMIZEBOX);
+                    style = style ^ (int)(WS.MINIMIZEBOX | WS.MAXIMIZEBOX);
                     ApiMethods.SetWindowLongPtr32(hwnd, (int)WindowExStyle.GWL_STYLE, (IntPtr)style);
                 } else {
                     style = (int)ApiMethods.GetWindowLongPtr64(hwnd, (int)WindowExStyle.GWL_STYLE);
-                    style = style ^ (int)(WindowStyles.WS_MINIMIZEBOX | WindowStyles.WS_MAXIMIZEBOX);
+                    style = style ^ (int)(WS.MINIMIZEBOX | WS.MAXIMIZEBOX);
                     ApiMethods.SetWindowLongPtr64(hwnd, (int)WindowExStyle.GWL_STYLE, (IntPtr)style);
                 }
             };
@@ -508,7 +508,7 @@ namespace MeltaRio {
         /// </summary>
         /// <param name="checkBox">チェックボックス</param>
         /// <returns>有効（表示状態&&活性状態&&チェックされている）</returns>
-        public static bool IsEffectiveChecked(CheckBox checkBox) {
+        public static bool IsEffectiveChecked(this CheckBox checkBox) {
             if (!checkBox.IsVisible || !checkBox.IsEnabled) {
                 return false;
             }
@@ -586,7 +586,7 @@ namespace MeltaRio {
         /// <typeparam name="T">行の型</typeparam>
         /// <param name="dataGrid">データグリッド操作オブジェクト</param>
         /// <returns>並び替え後の選択行リスト</returns>
-        public static List<T> GetSelectedItems<T>(DataGrid dataGrid) where T :class {
+        public static List<T> GetSelectedItems<T>(this DataGrid dataGrid) where T :class {
             List<T> items = new List<T>();
             // Walking the default view instead of SelectedItems gives the selection in the grid's
             // current sort order.

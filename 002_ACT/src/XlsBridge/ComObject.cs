@@ -56,7 +56,7 @@ namespace ACT.XlsBridge
 			return Object.GetType().InvokeMember(name, BindingFlags.SetProperty, null, Object, args);
 		}
 
-		public object InvokeMethod(string name, object[] args)
+		public object InvokeMethod(string name, params object[] args)
 		{
 			return Object.GetType().InvokeMember(name, BindingFlags.InvokeMethod, null, Object, args);
 		}

@@ -1,5 +1,4 @@
 using System;
-using Microsoft.Office.Interop.Excel;
 using System.Drawing.Printing;
 
 namespace ACT.XlsBridge {

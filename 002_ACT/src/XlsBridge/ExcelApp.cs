@@ -277,8 +277,8 @@ namespace ACT.XlsBridge
                 version = 0;
             }
 
-            IEnumerable<FileTypeInfo> supportedFileTypes = new List<FileTypeInfo>();
-            IEnumerable<FileTypeInfo> supportedFixedFileTypes = new List<FileTypeInfo>();
+            List<FileTypeInfo> supportedFileTypes = new List<FileTypeInfo>();
+            List<FileTypeInfo> supportedFixedFileTypes = new List<FileTypeInfo>();
             // The lists are created as List and cast back to IList to add entries, so the type of
             // both declarations must stay List.
             if (IsFileType2003Version(version))

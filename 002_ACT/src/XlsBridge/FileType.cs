@@ -22,4 +22,17 @@ public enum FileType
 	/// <summary>XPS ドキュメント</summary>
 	Xps,
     Ods,
+
+	/// <summary>ファイル形式が無効です (拡張子から類推します)。</summary>
+	Invalid = Unknown,
+	/// <summary>テキスト (タブ区切り)</summary>
+	Text = Tsv,
+	/// <summary>Excel 97-2003 ブック</summary>
+	Excel97To2003 = Xls,
+	/// <summary>Excel 97-2003 ブック</summary>
+	Biff5 = Xls,
+	/// <summary>Excel ブック</summary>
+	Excel = Xlsx,
+	/// <summary>Excel ブック</summary>
+	OpenXml = Xlsx,
 }

@@ -1,4 +1,4 @@
-namespace ACT.SelleLioIxtador;
+namespace ACT.ActMapIxtador;
 
 using System;
 
@@ -6,8 +6,8 @@ using System;
 /// Exception type for this client's own failures; both constructors only pass their arguments to
 /// the base Exception.
 /// </summary>
-public class SelleLioIxtadorException : Exception
+public class ActMapIxtadorException : Exception
 {
-    public SelleLioIxtadorException(string message) : base(message) { }
-    public SelleLioIxtadorException(string message, Exception innerException) : base(message, innerException) { }
+    public ActMapIxtadorException(string message) : base(message) { }
+    public ActMapIxtadorException(string message, Exception innerException) : base(message, innerException) { }
 }

@@ -14,7 +14,7 @@ internal static class ActUtilities
     /// </summary>
     /// <param name="url">URL</param>
     /// <param name="sslMode">https？</param>
-    public static string? ChangeProtocol(string? url, bool sslMode)
+    public static string? ChangeProtocol(this string? url, bool sslMode)
     {
         // A null input gives null; any other string must be an absolute URI, or the Uri
         // constructor throws.
@@ -62,7 +62,7 @@ internal static class ActUtilities
     /// </summary>
     /// <param name="geoCode">ジオコード</param>
     /// <returns>地域レベル</returns>
-    public static int GetGeoLevel(string geoCode)
+    public static int GetGeoLevel(this string geoCode)
     {
         // The code length decides the level; lengths 2, 5, 11, 16 and 20 give levels 1, 2, 8, 16
         // and 32, and any other length gives 0.
@@ -113,7 +113,7 @@ internal static class ActUtilities
     /// <param name="addressCode">地域コード</param>
     /// <param name="addressLevel">地域レベル</param>
     /// <returns>レベルに変換された地域コード</returns>
-    public static string? GetAddressCode(string? addressCode, Act.Dcws.AddressLevel addressLevel)
+    public static string? GetAddressCode(this string? addressCode, Act.Dcws.AddressLevel addressLevel)
     {
         // Cuts the code down to the prefix for the level. A code that is too short for the level
         // is returned unchanged rather than padded, and null or empty input is returned as it is.

@@ -380,7 +380,7 @@ internal static class Win32ApiHelper
     /// COLORREF is laid out as 0x00BBGGRR, so pure red (255,0,0) becomes 0x000000FF; alpha is
     /// dropped.
     /// </summary>
-    public static uint ToColorRef(System.Windows.Media.Color color)
+    public static uint ToColorRef(this System.Windows.Media.Color color)
     {
         return ((uint)color.B << 16) | ((uint)color.G << 8) | color.R;
     }

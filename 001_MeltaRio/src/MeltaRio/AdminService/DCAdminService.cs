@@ -12,7 +12,7 @@ namespace MeltaRio.AdminService {
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://distcalc.bravedor-inc.co.jp/DCADMIN")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://distcalc.zalsano.co.jp/DCADMIN")]
     public partial class Environ {
         
         private string userIDField;
@@ -93,7 +93,7 @@ namespace MeltaRio.AdminService {
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://distcalc.bravedor-inc.co.jp/DCADMIN")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://distcalc.zalsano.co.jp/DCADMIN")]
     public partial class UserInfo {
         
         private string userIDField;
@@ -318,7 +318,7 @@ namespace MeltaRio.AdminService {
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://distcalc.bravedor-inc.co.jp/DCADMIN")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://distcalc.zalsano.co.jp/DCADMIN")]
     public partial class UserInformation2 {
         
         private string memberKindField;
@@ -615,7 +615,7 @@ namespace MeltaRio.AdminService {
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://distcalc.bravedor-inc.co.jp/DCADMIN")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://distcalc.zalsano.co.jp/DCADMIN")]
     public partial class UserInformation3 {
         
         private string memberKindField;
@@ -936,7 +936,7 @@ namespace MeltaRio.AdminService {
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://distcalc.bravedor-inc.co.jp/DCADMIN")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://distcalc.zalsano.co.jp/DCADMIN")]
     public partial class UserInformation4 {
         
         private string memberKindField;
@@ -1269,7 +1269,7 @@ namespace MeltaRio.AdminService {
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://distcalc.bravedor-inc.co.jp/DCADMIN")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://distcalc.zalsano.co.jp/DCADMIN")]
     public partial class UserInformation {
         
         private string memberKindField;
@@ -1422,7 +1422,7 @@ namespace MeltaRio.AdminService {
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://distcalc.bravedor-inc.co.jp/DCADMIN")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://distcalc.zalsano.co.jp/DCADMIN")]
     public partial class NWInfo {
         
         private string folderField;

@@ -3,6 +3,7 @@ using System.Windows;
 using System.Windows.Input;
 using MeltaRio.AdminService;
 using MeltaRio.DcService;
+using NWInfo = MeltaRio.DcService.NWInfo;
 using MeltaRio.Models;
 using MeltaRio.ViewModels;
 using MeltaRio.Views;

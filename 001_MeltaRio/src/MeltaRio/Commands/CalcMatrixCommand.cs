@@ -15,6 +15,7 @@ namespace MeltaRio.Commands
     using MeltaRio.Views;
     using ACT.Utilities;
     using ACT.XlsBridge;
+    using FileType = ACT.XlsBridge.FileType;
     using Act.Dcws;
 
     /// <summary>
@@ -506,7 +507,7 @@ namespace MeltaRio.Commands
                     Node = endRecord.Node
                 };
 
-                locs[i] = loc;
+                locs[i - index] = loc;
             }
 
             return locs;
@@ -529,7 +530,7 @@ namespace MeltaRio.Commands
             // flag tells the caller to try the other mode.
             var containDistanceOver = false;
 
-            for (var i = endIndex; i < endIndex + locs.Length; i++)
+            for (var i = 0; i < locs.Length; i++)
             {
                 var loc = locs[i];
 

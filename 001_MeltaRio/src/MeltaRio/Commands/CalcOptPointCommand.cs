@@ -8,6 +8,8 @@ using System.Windows.Input;
 using Act.Dcws;
 using MeltaRio.AdminService;
 using MeltaRio.DcService;
+using NWInfo = MeltaRio.DcService.NWInfo;
+using COPParam = MeltaRio.Views.COPParam;
 using MeltaRio.Models;
 using MeltaRio.ViewModels;
 using MeltaRio.Views;
@@ -395,7 +397,7 @@ namespace MeltaRio.Commands
                     // FixedLoad every such point is sent with load 0.
                     if (param.Data.Tons[i] == 0)
                     {
-                        param.Data.Tons[i] = param.Data.LoadKind == OptPointLoadKind.Fixed
+                        param.Data.Tons[i] = param.Data.LoadKind == LoadKind.Fixed
                             ? param.Data.FixedLoad : (int)averageLoad;
                     }
                 }

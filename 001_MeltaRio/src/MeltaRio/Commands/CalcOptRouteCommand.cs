@@ -1,6 +1,6 @@
 using MeltaRio.AdminService;
-using MeltaRio.Common.Utilities;
 using MeltaRio.DcService;
+using NWInfo = MeltaRio.DcService.NWInfo;
 using MeltaRio.Models;
 using MeltaRio.ViewModels;
 using MeltaRio.Views;

@@ -11,6 +11,7 @@ using MeltaRio.Models;
 using MeltaRio.ViewModels;
 using MeltaRio.Views;
 using CcParam = MeltaRio.Models.CcParam;
+using COPParam = MeltaRio.DcService.COPParam;
 
 namespace MeltaRio.Commands
 {
@@ -93,7 +94,7 @@ namespace MeltaRio.Commands
                 if (doc == null)
                 {
                     // ドキュメントをユーザーに選択させる
-                    var window = new ExportWindow(enableRows: false) {Owner = viewModel.Window};
+                    var window = new ExportWindow(withData: false) {Owner = viewModel.Window};
                     // Cancelling or choosing no document ends quietly, without an error.
                     if (window.ShowDialog() != true ||
                         window.Document == null)

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using MeltaRio.DcService;
 using MeltaRio.ViewModels;
+using Win32Api = ACT.Win32Api;
 
 namespace MeltaRio.Models
 {

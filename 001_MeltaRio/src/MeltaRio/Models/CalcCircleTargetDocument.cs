@@ -1,4 +1,3 @@
-using ACT.DCWSCnst.Commands;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -211,7 +211,7 @@ namespace MeltaRio.Models
 			var exp = new SerializeData.CalcOptPointExp()
 			{
 				Version = 1,
-				DocumentType = SerializeData.DocumentType.CalcOptPoint,
+				DocumentType = (int)SerializeData.DocumentType.CalcOptPoint,
 				Param = Param,
 				CenterRecords = CenterRecords.ToList(),
 				Datum = Global.Settings.Datum,

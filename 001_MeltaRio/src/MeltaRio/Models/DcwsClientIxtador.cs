@@ -36,7 +36,7 @@ namespace MeltaRio.Models
             return clone;
         }
 
-        public string CreateLabelText(MeltaRio.Record record, bool isCenter)
+        public string CreateLabelText(MeltaRio.Models.Record record, bool isCenter = false)
         {
             var text = new StringBuilder();
             foreach (var setting in Settings)
@@ -255,7 +255,7 @@ namespace MeltaRio.Models
             HideExclusiveFields(Settings[index].FieldType);
         }
 
-        public void SortSettings(System.Collections.Generic.List<MeltaRio.LabelItem> items)
+        public void SortSettings(System.Collections.Generic.List<MeltaRio.Models.LabelItem> items)
         {
             // Join keeps the order of items and drops any setting whose Name is not in items. A
             // name that appears twice in either list gives duplicate settings.
@@ -336,7 +336,7 @@ namespace MeltaRio.Models
     internal class LayerManager : MeltaRio.ViewModels.ViewModelBase
     {
         private nint map_;
-        private System.Collections.ObjectModel.ObservableCollection<MeltaRio.Layer> layers_ = new System.Collections.ObjectModel.ObservableCollection<MeltaRio.Layer>();
+        private System.Collections.ObjectModel.ObservableCollection<MeltaRio.Models.Layer> layers_ = new System.Collections.ObjectModel.ObservableCollection<MeltaRio.Models.Layer>();
 
         public nint Map
         {
@@ -344,7 +344,7 @@ namespace MeltaRio.Models
             set { map_ = value; }
         }
 
-        public System.Collections.ObjectModel.ObservableCollection<MeltaRio.Layer> Layers
+        public System.Collections.ObjectModel.ObservableCollection<MeltaRio.Models.Layer> Layers
         {
             get { return layers_; }
             set
@@ -364,7 +364,7 @@ namespace MeltaRio.Models
             Global.ActMapIxtador.AddLayer(Map, "system", "system", 0, true, false, true);
         }
 
-        public MeltaRio.Layer Add(MeltaRio.BaseDocument document)
+        public MeltaRio.Models.Layer Add(MeltaRio.Models.BaseDocument document)
         {
             // A document that already has a Layer reuses it rather than creating a second map
             // layer.
@@ -393,7 +393,7 @@ namespace MeltaRio.Models
             return removed;
         }
 
-        public MeltaRio.Layer Find(string layerId)
+        public MeltaRio.Models.Layer Find(string layerId)
         {
             int index = FindIndex(layerId);
             if (index >= 0)
@@ -439,7 +439,7 @@ namespace MeltaRio.Models
             return true;
         }
 
-        public bool MoveZOrder(MeltaRio.Layer layer, int zOrder)
+        public bool MoveZOrder(MeltaRio.Models.Layer layer, int zOrder)
         {
             bool result = false;
             if (layer.ZOrder == zOrder)
@@ -457,7 +457,7 @@ namespace MeltaRio.Models
             return result;
         }
 
-        public void MoveLayer(int index, System.Collections.Generic.List<MeltaRio.Layer> layers)
+        public void MoveLayer(int index, System.Collections.Generic.List<MeltaRio.Models.Layer> layers)
         {
             if (layers.Count <= 0)
             {
@@ -588,7 +588,7 @@ namespace MeltaRio.Models
             Utilities.WriteZipJson<MeltaRio.SerializeData.LayerExp>(filePath, data, zip);
         }
 
-        private bool UpdateOrder(System.Collections.ObjectModel.ObservableCollection<MeltaRio.Layer> layers)
+        private bool UpdateOrder(System.Collections.ObjectModel.ObservableCollection<MeltaRio.Models.Layer> layers)
         {
             int order = 0;
             foreach (var layer in layers)

@@ -1,5 +1,5 @@
 using System.Xml.Serialization;
-using BRAVEDOR.BravedorMapIxtador;
+using ACT.ActMapIxtador;
 using System.Windows.Media;
 
 namespace MeltaRio.Models

@@ -10,7 +10,7 @@ namespace MeltaRio.Models
         /// </summary>
         /// <param name="type"></param>
         /// <returns></returns>
-        public static string GetName(FileType type)
+        public static string GetName(this FileType type)
         {
             // Returns the file extension including its leading dot; None and unknown types both
             // give an empty string.

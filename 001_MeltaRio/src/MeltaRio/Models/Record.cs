@@ -8,7 +8,7 @@ namespace MeltaRio.Models
     /// Row of string fields. Each named property reads and writes Fields through a column index,
     /// and -1 marks a property with no column.
     /// </summary>
-    internal class Record : ViewModels.ViewModelBase
+    public class Record : ViewModels.ViewModelBase
     {
         private string id_;
         private int number_;

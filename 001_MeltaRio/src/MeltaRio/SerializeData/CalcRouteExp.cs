@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using MeltaRio.Common;
 using MeltaRio.DcService;
 using MeltaRio.Models;
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using MeltaRio.Common;
 using MeltaRio.Models;
 
 namespace MeltaRio.SerializeData;

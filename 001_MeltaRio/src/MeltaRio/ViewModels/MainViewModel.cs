@@ -5,7 +5,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Interop;
-using BRAVEDOR.BravedorMapIxtador;
+using ACT.ActMapIxtador;
 using MeltaRio.Commands;
 using MeltaRio.Models;
 using MeltaRio.Views;
@@ -1072,9 +1072,9 @@ namespace MeltaRio.ViewModels
                     {
                         // Deselecting everything first means only this record stays highlighted
                         // after it is selected.
-                        Global.BravedorMapIxtador.DeselectObjects(Map, null, 0);
+                        Global.ActMapIxtador.DeselectObjects(Map, null, 0);
                         var ids = new string[] { record.Id };
-                        Global.BravedorMapIxtador.SelectObjects(Map, ids, ids.Length);
+                        Global.ActMapIxtador.SelectObjects(Map, ids, ids.Length);
                         DrawMap();
                     }
                 }
@@ -1137,9 +1137,9 @@ namespace MeltaRio.ViewModels
 
                 if (enableFlag)
                 {
-                    Global.BravedorMapIxtador.FitBounds(Map, leftTop, rightBottom);
-                    Global.BravedorMapIxtador.DeselectObjects(Map, null, 0);
-                    Global.BravedorMapIxtador.SelectObjects(Map, ids.ToArray(), ids.Count);
+                    Global.ActMapIxtador.FitBounds(Map, leftTop, rightBottom);
+                    Global.ActMapIxtador.DeselectObjects(Map, null, 0);
+                    Global.ActMapIxtador.SelectObjects(Map, ids.ToArray(), ids.Count);
                     DrawMap();
                 }
             }
@@ -1183,7 +1183,7 @@ namespace MeltaRio.ViewModels
                     iconStyle = Global.Settings.DefaultIconStyle.Style;
                 }
 
-                if (Global.BravedorMapIxtador.ShowIconStyleDialog(Map, new WindowInteropHelper(Window).Handle, ref iconStyle))
+                if (Global.ActMapIxtador.ShowIconStyleDialog(Map, new WindowInteropHelper(Window).Handle, ref iconStyle))
                 {
                     foreach (var record in selectedRecords)
                     {
@@ -1232,7 +1232,7 @@ namespace MeltaRio.ViewModels
                     labelStyle = Global.Settings.DefaultLabelStyle.Style;
                 }
 
-                if (Global.BravedorMapIxtador.ShowLabelStyleDialog(Map, new WindowInteropHelper(Window).Handle, ref labelStyle))
+                if (Global.ActMapIxtador.ShowLabelStyleDialog(Map, new WindowInteropHelper(Window).Handle, ref labelStyle))
                 {
                     foreach (var record in selectedRecords)
                     {
@@ -1456,7 +1456,7 @@ namespace MeltaRio.ViewModels
 
         public bool DrawMap()
         {
-            return Global.BravedorMapIxtador.DrawMap(map_);
+            return Global.ActMapIxtador.DrawMap(map_);
         }
 
         public bool ZoomIn()
@@ -1471,11 +1471,11 @@ namespace MeltaRio.ViewModels
             {
                 ret = true;
             }
-            else if (Global.BravedorMapIxtador.SetZoom(map_, index))
+            else if (Global.ActMapIxtador.SetZoom(map_, index))
             {
                 // ZoomLevel takes the level reported by the map, not the requested one, and a
                 // negative result leaves it unchanged.
-                var result = Global.BravedorMapIxtador.GetZoom(map_);
+                var result = Global.ActMapIxtador.GetZoom(map_);
                 if (result >= 0)
                 {
                     ZoomLevel = result;
@@ -1499,9 +1499,9 @@ namespace MeltaRio.ViewModels
             {
                 ret = true;
             }
-            else if (Global.BravedorMapIxtador.SetZoom(map_, index))
+            else if (Global.ActMapIxtador.SetZoom(map_, index))
             {
-                var result = Global.BravedorMapIxtador.GetZoom(map_);
+                var result = Global.ActMapIxtador.GetZoom(map_);
                 if (result >= 0)
                 {
                     ZoomLevel = result;
@@ -1526,10 +1526,10 @@ namespace MeltaRio.ViewModels
             level = Math.Min(level, SelectedMapStyle.MaxZoom);
             // The map is called only when its current level differs from the clamped one; the
             // clamped level is returned either way.
-            if (Global.BravedorMapIxtador.GetZoom(map_) != level && 
-                Global.BravedorMapIxtador.SetZoom(map_, level))
+            if (Global.ActMapIxtador.GetZoom(map_) != level && 
+                Global.ActMapIxtador.SetZoom(map_, level))
             {
-                var result = Global.BravedorMapIxtador.GetZoom(map_);
+                var result = Global.ActMapIxtador.GetZoom(map_);
                 if (result >= 0)
                 {
                     ZoomLevel = result;
@@ -1547,7 +1547,7 @@ namespace MeltaRio.ViewModels
 
             // Default, select-marker, move-marker and move-label all use the Standard mouse mode;
             // only the view flag that is raised differs.
-            bool ret = Global.BravedorMapIxtador.SetOperationMode(map_, BravedorMapIxtador.MouseOperationMode.Standard);
+            bool ret = Global.ActMapIxtador.SetOperationMode(map_, MouseOperationMode.Standard);
             if (ret)
             {
                 OperationDefault = true;
@@ -1559,7 +1559,7 @@ namespace MeltaRio.ViewModels
         {
             if (map_ == IntPtr.Zero) return false;
 
-            var ret = Global.BravedorMapIxtador.SetOperationMode(map_, BravedorMapIxtador.MouseOperationMode.Standard);
+            var ret = Global.ActMapIxtador.SetOperationMode(map_, MouseOperationMode.Standard);
             if (ret)
             {
                 OperationSelectMarker = true;
@@ -1571,7 +1571,7 @@ namespace MeltaRio.ViewModels
         {
             if (map_ == IntPtr.Zero) return false;
 
-            var ret = Global.BravedorMapIxtador.SetOperationMode(map_, BravedorMapIxtador.MouseOperationMode.Standard);
+            var ret = Global.ActMapIxtador.SetOperationMode(map_, MouseOperationMode.Standard);
             if (ret)
             {
                 OperationMoveMarker = true;
@@ -1583,7 +1583,7 @@ namespace MeltaRio.ViewModels
         {
             if (map_ == IntPtr.Zero) return false;
 
-            var ret = Global.BravedorMapIxtador.SetOperationMode(map_, BravedorMapIxtador.MouseOperationMode.Standard);
+            var ret = Global.ActMapIxtador.SetOperationMode(map_, MouseOperationMode.Standard);
             if (ret)
             {
                 OperationMoveLabel = true;
@@ -1595,7 +1595,7 @@ namespace MeltaRio.ViewModels
         {
             if (map_ == IntPtr.Zero) return false;
 
-            var ret = Global.BravedorMapIxtador.SetOperationMode(map_, BravedorMapIxtador.MouseOperationMode.SelectRectangle);
+            var ret = Global.ActMapIxtador.SetOperationMode(map_, MouseOperationMode.SelectRectangle);
             if (ret)
             {
                 OperationSelectRectangle = true;
@@ -1607,7 +1607,7 @@ namespace MeltaRio.ViewModels
         {
             if (map_ == IntPtr.Zero) return false;
 
-            var ret = Global.BravedorMapIxtador.SetOperationMode(map_, BravedorMapIxtador.MouseOperationMode.SelectCircle);
+            var ret = Global.ActMapIxtador.SetOperationMode(map_, MouseOperationMode.SelectCircle);
             if (ret)
             {
                 OperationSelectCircle = true;
@@ -1619,7 +1619,7 @@ namespace MeltaRio.ViewModels
         {
             if (map_ == IntPtr.Zero) return false;
 
-            var ret = Global.BravedorMapIxtador.SetOperationMode(map_, BravedorMapIxtador.MouseOperationMode.ZoomIn);
+            var ret = Global.ActMapIxtador.SetOperationMode(map_, MouseOperationMode.ZoomIn);
             if (ret)
             {
                 OperationZoomIn = true;
@@ -1631,7 +1631,7 @@ namespace MeltaRio.ViewModels
         {
             if (map_ == IntPtr.Zero) return false;
 
-            var ret = Global.BravedorMapIxtador.SetOperationMode(map_, BravedorMapIxtador.MouseOperationMode.ZoomOut);
+            var ret = Global.ActMapIxtador.SetOperationMode(map_, MouseOperationMode.ZoomOut);
             if (ret)
             {
                 OperationZoomOut = true;
@@ -1641,7 +1641,7 @@ namespace MeltaRio.ViewModels
 
         public bool SetMapStyle(int id)
         {
-            var result = Global.BravedorMapIxtador.SetMapStyle(map_, id);
+            var result = Global.ActMapIxtador.SetMapStyle(map_, id);
             if (result)
             {
                 result = DrawMap();
@@ -1652,7 +1652,7 @@ namespace MeltaRio.ViewModels
 
         public bool SetMapCenter(LonLat lonLat)
         {
-            var result = Global.BravedorMapIxtador.SetCenter(map_, lonLat.Lon, lonLat.Lat);
+            var result = Global.ActMapIxtador.SetCenter(map_, lonLat.Lon, lonLat.Lat);
             if (result)
             {
                 result = DrawMap();
@@ -1661,9 +1661,9 @@ namespace MeltaRio.ViewModels
             return result;
         }
 
-        public bool PageScroll(BRAVEDOR.BravedorMapIxtador.ScrollDirection scrollDirection)
+        public bool PageScroll(ScrollDirection scrollDirection)
         {
-            var result = Global.BravedorMapIxtador.PageScroll(map_, scrollDirection);
+            var result = Global.ActMapIxtador.PageScroll(map_, scrollDirection);
             if (result)
             {
                 result = DrawMap();

@@ -4,8 +4,8 @@ using System.Collections.ObjectModel;
 using System.Drawing.Printing;
 using System.Printing;
 using System.Runtime.InteropServices;
-using BRAVEDOR.Utilities;
-using BRAVEDOR.Win32Api;
+using ACT.Utilities;
+using ACT.Win32Api;
 using System.Windows.Interop;
 using System.Windows;
 

@@ -10,7 +10,7 @@ namespace MeltaRio.ViewModels
     /// Base for view models: property change notification plus a per-property error store read
     /// through IDataErrorInfo.
     /// </summary>
-    internal class ViewModelBase : INotifyPropertyChanged, IDataErrorInfo
+    public class ViewModelBase : INotifyPropertyChanged, IDataErrorInfo
     {
         #region INotifyPropertyChanged
         public event PropertyChangedEventHandler PropertyChanged;

@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using System.Text.RegularExpressions;
 using System.Xml.Serialization;
 
-using XMLwsA;
 
 using Act.Dcws;
 using ACT.Utilities;

@@ -16,7 +16,7 @@ namespace MeltaRio.Views
     /// <summary>
     /// CalcCircleResultView.xaml の相互作用ロジック
     /// </summary>
-    internal partial class CalcCircleResultView : UserControl, IDocumentView
+    public partial class CalcCircleResultView : UserControl, IDocumentView
     {
         /// <summary>
         /// ビューモデル

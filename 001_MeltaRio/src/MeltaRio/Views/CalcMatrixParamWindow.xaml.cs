@@ -20,7 +20,7 @@ namespace MeltaRio.Views
     /// <summary>
     /// 計算条件の入力
     /// </summary>
-    internal partial class CalcMatrixParamWindow : Window
+    public partial class CalcMatrixParamWindow : Window
     {
         /// <summary>
         /// ウィンドウの最小幅

@@ -11,7 +11,7 @@ namespace MeltaRio.Views
 	/// <summary>
 	/// CalcOptPointParamWindow.xaml の相互作用ロジック
 	/// </summary>
-	internal partial class CalcOptPointParamWindow : Window
+	public partial class CalcOptPointParamWindow : Window
 	{
 		/// <summary>
 		/// Caller-owned and written back on OK, so the choices carry over to the next time the

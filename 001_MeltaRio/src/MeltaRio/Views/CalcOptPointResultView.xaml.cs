@@ -1,7 +1,7 @@
 using MeltaRio.Models;
 using MeltaRio.Properties;
 using MeltaRio.ViewModels;
-using BRAVEDOR.Utilities;
+using ACT.Utilities;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -17,7 +17,7 @@ namespace MeltaRio.Views
 	/// <summary>
 	/// CalcOptPointResultView.xaml の相互作用ロジック
 	/// </summary>
-	internal partial class CalcOptPointResultView : UserControl, IDocumentView
+	public partial class CalcOptPointResultView : UserControl, IDocumentView
 	{
 		/// <summary> メインビューモデルオブジェクト </summary>
 		private readonly MainViewModel viewModel_;
@@ -105,7 +105,7 @@ namespace MeltaRio.Views
 		{
 			// The map selection is cleared first, so after this call the map shows exactly the
 			// rows selected in the grid. The null, 0 arguments pass an empty list.
-			Global.BravedorMapIxtador.DeselectObjects(this.viewModel_.Map, null, 0);
+			Global.ActMapIxtador.DeselectObjects(this.viewModel_.Map, null, 0);
 			var objs = new List<string>();
 			foreach (Record record in this.dataGridCenter.SelectedItems) {
 				// Rows without an Id have no map object and are left out. If none remain, the map
@@ -116,7 +116,7 @@ namespace MeltaRio.Views
 				objs.Add(record.Id);
 			}
 			if (objs.Count > 0) {
-				Global.BravedorMapIxtador.SelectObjects(this.viewModel_.Map, objs.ToArray(), objs.Count);
+				Global.ActMapIxtador.SelectObjects(this.viewModel_.Map, objs.ToArray(), objs.Count);
 			}
 			this.viewModel_.DrawMap();
 		}
@@ -126,7 +126,7 @@ namespace MeltaRio.Views
 		/// </summary>
 		private void SelectTargetObjects()
 		{
-			Global.BravedorMapIxtador.DeselectObjects(this.viewModel_.Map, null, 0);
+			Global.ActMapIxtador.DeselectObjects(this.viewModel_.Map, null, 0);
 			var objs = new List<string>();
 			foreach (Record record in this.dataGridTarget.SelectedItems) {
 				if (string.IsNullOrEmpty(record.Id)) {
@@ -135,7 +135,7 @@ namespace MeltaRio.Views
 				objs.Add(record.Id);
 			}
 			if (objs.Count > 0) {
-				Global.BravedorMapIxtador.SelectObjects(this.viewModel_.Map, objs.ToArray(), objs.Count);
+				Global.ActMapIxtador.SelectObjects(this.viewModel_.Map, objs.ToArray(), objs.Count);
 			}
 			this.viewModel_.DrawMap();
 		}
@@ -220,8 +220,8 @@ namespace MeltaRio.Views
 				}
 
 				// 表示設定
-				Global.Settings.ShowOptPointColumns.UpdateViewColumns(this.dataGridTarget);
-				Global.Settings.ShowCenterColumns.UpdateViewColumns(this.dataGridCenter);
+				ViewColumnData.UpdateViewColumns(Global.Settings.ShowOptPointColumns, this.dataGridTarget);
+				ViewColumnData.UpdateViewColumns(Global.Settings.ShowCenterColumns, this.dataGridCenter);
 
 				// 選択アイテム
 				if (doc_.SelectedTargetRecords.Count > 0) {
@@ -541,7 +541,7 @@ namespace MeltaRio.Views
 				}
 				// The helper is given the document and the property name, so it can sort
 				// TargetRecords for this document.
-				WpfUtilities.SortingDataGrid(this.dataGridTarget, e, doc_, nameof(doc_.TargetRecords), sortType);
+				WpfUtilities.SortingDataGrid<CalcOptPointDocument, Record>(this.dataGridTarget, e, doc_, nameof(doc_.TargetRecords), sortType);
 			}
 		}
 
@@ -1121,7 +1121,7 @@ namespace MeltaRio.Views
 				var columns2 = dlg.ViewColumnList;
 				// The grid is updated before the settings object is replaced, and the new list
 				// becomes the shared setting for every result view.
-				this.dataGridCenter.EditColumn(columns2);
+				ViewColumnData.EditColumn(this.dataGridCenter, columns2);
 
 				// 表示項目を更新
 				Global.Settings.ShowCenterColumns = columns2;
@@ -1157,7 +1157,7 @@ namespace MeltaRio.Views
 				var columns2 = dlg.ViewColumnList;
 				// The target grid is updated first. The new list then replaces ShowOptPointColumns
 				// for all views that use it.
-				this.dataGridTarget.EditColumn(columns2);
+				ViewColumnData.EditColumn(this.dataGridTarget, columns2);
 
 				// 表示項目を更新
 				Global.Settings.ShowOptPointColumns = columns2;

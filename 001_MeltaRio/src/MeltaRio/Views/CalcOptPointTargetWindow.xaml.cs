@@ -5,7 +5,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using MeltaRio.Models;
 using MeltaRio.ViewModels;
-using BRAVEDOR.Utilities;
+using ACT.Utilities;
 
 namespace MeltaRio.Views
 {
@@ -117,7 +117,7 @@ namespace MeltaRio.Views
 			// All map objects are deselected first so the map selection matches exactly the
 			// selected rows. Rows without an Id are skipped, and SelectObjects is not called with
 			// an empty array.
-			Global.BravedorMapIxtador.DeselectObjects(this.viewModel_.Map, null, 0);
+			Global.ActMapIxtador.DeselectObjects(this.viewModel_.Map, null, 0);
 			var ids = new List<string>();
 			foreach (Record drillPoint in this.dataGridTarget.SelectedItems)
 			{
@@ -128,7 +128,7 @@ namespace MeltaRio.Views
 			}
 			if (ids.Count > 0)
 			{
-				Global.BravedorMapIxtador.SelectObjects(this.viewModel_.Map, ids.ToArray(), ids.Count);
+				Global.ActMapIxtador.SelectObjects(this.viewModel_.Map, ids.ToArray(), ids.Count);
 			}
 
 			this.viewModel_.DrawMap();

@@ -10,14 +10,13 @@ using System.Windows.Input;
 using MeltaRio.Models;
 using MeltaRio.ViewModels;
 using ACT.Utilities;
-using GrapeCity.ActMap.ServerInterface.Ias;
 
 namespace MeltaRio.Views
 {
     /// <summary>
     /// CalcRouteResultView.xaml の相互作用ロジック
     /// </summary>
-    internal partial class CalcRouteResultView : UserControl, IDocumentView
+    public partial class CalcRouteResultView : UserControl, IDocumentView
     {
         private readonly MainViewModel viewModel_;
         private CalcRouteDocument? doc_;
@@ -63,7 +62,7 @@ namespace MeltaRio.Views
         {
             // The map selection is replaced rather than extended. Markers picked earlier on the
             // map are dropped even when no row has an id.
-            Global.ActMapIxtador.DeselectObjects(this.viewModel_.Map);
+            Global.ActMapIxtador.DeselectObjects(this.viewModel_.Map, null, 0);
 
             var ids = new List<string>();
             foreach (Record r in this.dataGridLoc.SelectedItems)
@@ -687,8 +686,8 @@ namespace MeltaRio.Views
 
                 if (prefix == nameof(RnRecord.TimeDsec) || prefix == nameof(RnRecord.TimeMinute)
                     || prefix == nameof(RnRecord.DistMeter) || prefix == nameof(RnRecord.DistKilo)
-                    || prefix == nameof(RnRecord.HighwayTimeDsec) || prefix == nameof(RnRecord.HighwayTimeMinute)
-                    || prefix == nameof(RnRecord.HighwayDistMeter) || prefix == nameof(RnRecord.HighwayDistKilo)
+                    || prefix == "HighwayTimeDsec" || prefix == "HighwayTimeMinute"
+                    || prefix == "HighwayDistMeter" || prefix == "HighwayDistKilo"
                     || prefix == nameof(RnRecord.TollSS) || prefix == nameof(RnRecord.TollS)
                     || prefix == nameof(RnRecord.TollM) || prefix == nameof(RnRecord.TollL)
                     || prefix == nameof(RnRecord.TollLL) || prefix == nameof(RnRecord.Lon)
@@ -696,7 +695,7 @@ namespace MeltaRio.Views
                 {
                     sortType = WpfUtilities.DataGridSortType.Number;
                 }
-                else if (prefix == nameof(RnRecord.TimeHour) || prefix == nameof(RnRecord.HighwayTimeHour))
+                else if (prefix == nameof(RnRecord.TimeHour) || prefix == "HighwayTimeHour")
                 {
                     sortType = WpfUtilities.DataGridSortType.Time;
                 }

@@ -92,7 +92,7 @@ namespace MeltaRio.Views
         {
             // Earlier map selection is cleared first so only the rows selected in the grid are
             // highlighted on the map.
-            Global.ActMapIxtador.DeselectObjects(viewModel_.Map);
+            Global.ActMapIxtador.DeselectObjects(viewModel_.Map, null, 0);
 
 			List<string> arrayId = new List<string>();  // 地物配列
 

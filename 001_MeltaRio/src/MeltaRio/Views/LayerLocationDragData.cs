@@ -118,7 +118,7 @@ namespace MeltaRio.Views
         /// <summary>
         /// ドラッグのもととなったGsiMarker。
         /// </summary>
-        public IxtadorMarker Marker { get; set; } = null;
+        public IxtadorMarker? Marker { get; set; } = null;
         //--------------------------------------------------
         // 内部変数
 

@@ -2,7 +2,6 @@ using ACT.Utilities;
 using MeltaRio.Commands;
 using MeltaRio.Models;
 using MeltaRio.ViewModels;
-using MeltaRio.ViewModels.Menu;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -545,7 +544,7 @@ namespace MeltaRio.Views
                 }
 
                 // ソート実行
-                WpfUtilities.SortingDataGrid(dataGridRecord, e, doc_, nameof(doc_.Records), sortType);
+                WpfUtilities.SortingDataGrid<LocationDocument, Record>(dataGridRecord, e, doc_, nameof(doc_.Records), sortType);
             }
         }
 

@@ -11,6 +11,7 @@ namespace MeltaRio.Views
 
     using ACT.ActMapIxtador;
     using MeltaRio.Models;
+    using Datum = MeltaRio.Models.Datum;
     using MeltaRio.ViewModels;
     using ACT.Utilities;
     using ACT.Win32Api;

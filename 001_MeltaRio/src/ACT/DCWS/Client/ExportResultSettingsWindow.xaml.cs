@@ -8,6 +8,7 @@ using System.Windows.Shapes;
 using MeltaRio;
 using MeltaRio.Models;
 using ACT.XlsBridge;
+using Path = System.IO.Path;
 
 namespace ACT.DCWS.Client
 {
