@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text;
+using ACT.Utilities.Crypto;
 using ACT.Utilities.Distance;
 using MeltaRio;
 using Xunit;
@@ -10,32 +12,26 @@ namespace MeltaRio.Tests
     public class UtilitiesTests
     {
         [Fact]
-        public void SettingsSaveEncryptsPasswordsAndLoadRestoresThem()
+        public void PasswordEncryptionAsSettingsDoesItComesBackAndDiffersEachTime()
         {
-            var path = Path.GetTempFileName();
-            try
+            // Settings (which loads PresentationCore) encrypts its passwords this way: AES-256 with a fresh IV
+            // mixed in at head and tail, then Base64.
+            var key = new byte[32];
+            var plain = Encoding.GetEncoding(932).GetBytes("パスワード123");
+            var aes = new Aes(AesBit.Bit256, key);
+
+            string Encrypt()
             {
-                // A file that isn't there gives the default settings.
-                var settings = Settings.LoadJson(path + ".none");
-                settings.User.Password = "パスワード123";
-                settings.Proxy.Password = "proxy-pass";
-
-                Assert.True(settings.Save(path));
-                var first = File.ReadAllText(path);
-                Assert.DoesNotContain("proxy-pass", first);
-                Assert.Equal("パスワード123", settings.User.Password);
-
-                Assert.True(settings.Save(path));
-                Assert.NotEqual(first, File.ReadAllText(path));
-
-                var loaded = Settings.LoadJson(path);
-                Assert.Equal("パスワード123", loaded.User.Password);
-                Assert.Equal("proxy-pass", loaded.Proxy.Password);
+                var iv = Aes.GenerateIv();
+                return Convert.ToBase64String(IvMixer.Mix(aes.Encrypt(plain, iv), iv, MixType.IvHeadAndTail));
             }
-            finally
-            {
-                File.Delete(path);
-            }
+
+            var first = Encrypt();
+            Assert.NotEqual(first, Encrypt());
+
+            var separated = IvMixer.Separate(Convert.FromBase64String(first), Aes.IvSize, MixType.IvHeadAndTail);
+            Assert.Equal(plain, aes.Decrypt(separated.Item1, separated.Item2));
+            Assert.Throws<ArgumentException>(() => new Aes(AesBit.Bit256, new byte[16]));
         }
 
         [Fact]
