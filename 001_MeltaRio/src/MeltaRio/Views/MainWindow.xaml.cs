@@ -425,6 +425,9 @@ namespace MeltaRio.Views
 
             using (new MutexLockObject(Global.MutexProcessing))
             {
+                // 計算対象ウィンドウは閉じるときに位置を設定に書き、地図のレイヤーを消すので先に閉じる
+                this.viewModel_.CloseCalcTargetWindow();
+
                 var bounds = this.RestoreBounds;
                 Global.Settings.RectMainWindow = new RectExp(bounds.Left, bounds.Top, bounds.Width, bounds.Height);
                 Global.Settings.MainWindowMaximized = this.WindowState == WindowState.Maximized;
@@ -447,15 +450,9 @@ namespace MeltaRio.Views
                 }
 
                 Global.Settings.Save(Global.SettingsFilePath);
-            }
-        }
 
-        private void Window_Closed(object sender, EventArgs e)
-        {
-            using (new MutexLockObject(Global.MutexProcessing))
-            {
-                this.viewModel_.CloseCalcTargetWindow();
                 this.mapHost.ReleaseMap();
+                this.viewModel_.Map = this.mapHost.Map;
             }
         }
 
