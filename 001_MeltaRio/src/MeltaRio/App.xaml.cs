@@ -55,6 +55,10 @@ namespace MeltaRio
 
         private Mutex mutex_;
 
+        private NamedPipeMessenger messenger_;
+
+        private const string PipeName = "DcwsClientIxtador.Args";
+
         protected override void OnStartup(StartupEventArgs e)
         {
             try
@@ -127,6 +131,12 @@ namespace MeltaRio
                 base.OnStartup(e);
                 MainWindow mainWindow = new MainWindow();
                 mainWindow.Show();
+
+                // 後から起動されたクライアントの起動引数を受け取り、読み込める状態ならファイルを開く
+                messenger_ = new NamedPipeMessenger(PipeName);
+                messenger_.StartPipeServer(
+                    args => Dispatcher.Invoke(() => mainWindow.AllowDrop && mainWindow.OpenFile(args)),
+                    ex => Logger.Write(LogEntryType.Error, 1007, Log.ReceiveArgsError, ex));
             }
             catch (Exception ex)
             {
@@ -154,6 +164,8 @@ namespace MeltaRio
                     Global.ActMapIxtador.Dispose();
                     Global.ActMapIxtador = null;
                 }
+
+                messenger_?.Dispose();
 
                 ApiMethods.GdiplusShutdown(token_);
 
@@ -246,10 +258,24 @@ namespace MeltaRio
         {
             try
             {
+                // ファイルの指定があれば起動中のクライアントに渡す
+                if (a.Args.Length > 0)
+                {
+                    using (var messenger = new NamedPipeMessenger(PipeName))
+                    {
+                        if (!messenger.SendArgs(a.Args[0], ex => Logger.Write(LogEntryType.Error, 1008, Log.SendArgsError, ex)))
+                        {
+                            WpfUtilities.ShowWarningMessage(null, Message.AnotherClientLoadFailed, Caption.StartUp);
+                        }
+                    }
+                }
+                else
+                {
                 WpfUtilities.ShowWarningMessage(
                     null,
                     @"距離計算クライアントは既に起動しています。",
                     @"起動");
+                }
 
                 this.mutex_.Close();
                 this.mutex_ = null;

@@ -145,9 +145,9 @@ namespace MeltaRio.Views
         #region Private method
 
         /// <summary>
-        /// ファイルを種類に応じて開く(起動引数・ドロップ)
+        /// ファイルを種類に応じて開く(起動引数・ドロップ・後から起動されたクライアントの起動引数)
         /// </summary>
-        private void OpenFile(string filePath)
+        internal bool OpenFile(string filePath)
         {
             switch (Path.GetExtension(filePath).ToLower())
             {
@@ -162,6 +162,7 @@ namespace MeltaRio.Views
                     MainViewModel.ImportCommand.Execute(filePath);
                     break;
             }
+            return true;
         }
 
         /// <summary>
