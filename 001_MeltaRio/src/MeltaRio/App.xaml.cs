@@ -271,10 +271,10 @@ namespace MeltaRio
                 }
                 else
                 {
-                WpfUtilities.ShowWarningMessage(
-                    null,
-                    @"距離計算クライアントは既に起動しています。",
-                    @"起動");
+                    WpfUtilities.ShowWarningMessage(
+                        null,
+                        @"距離計算クライアントは既に起動しています。",
+                        @"起動");
                 }
 
                 this.mutex_.Close();
