@@ -49,6 +49,7 @@ namespace MeltaRio
             public const string OnExitException = "OnExitで例外が発生しました。";
             public const string SendArgsError = "起動引数の送信時に例外が発生しました。";
             public const string ReceiveArgsError = "起動引数の受信時に例外が発生しました。";
+            public const string SignInCanceled = "サインインされなかったため終了します。";
         }
 
         private IntPtr token_;
@@ -128,8 +129,20 @@ namespace MeltaRio
                 }
                 Global.ItrfObj = Global.ActMapIxtador.CreateItrfObject();
 
+                // サインイン（利用情報の取得）。閉じられたか拒否されたときは設定も作業状態も保存せずに終了する
+                // ダイアログが閉じてもアプリケーションが終了しないよう、メインウィンドウを表示するまで明示的な終了にする
+                ShutdownMode = ShutdownMode.OnExplicitShutdown;
+                if (new SignInWindow { WindowStartupLocation = WindowStartupLocation.CenterScreen, ShowInTaskbar = true }.ShowDialog() != true)
+                {
+                    Logger.Write(LogEntryType.Warning, 1002, Log.SignInCanceled);
+                    Shutdown();
+                    return;
+                }
+
                 base.OnStartup(e);
                 MainWindow mainWindow = new MainWindow();
+                this.MainWindow = mainWindow;
+                ShutdownMode = ShutdownMode.OnLastWindowClose;
                 mainWindow.Show();
 
                 // 後から起動されたクライアントの起動引数を受け取り、読み込める状態ならファイルを開く
