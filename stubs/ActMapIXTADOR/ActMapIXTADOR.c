@@ -95,7 +95,7 @@ API BOOL WINAPI MAPGSI_PrintDC(Map *m, HDC dc, RECT *r) { return m != NULL; }
 API BOOL WINAPI MAPGSI_LoadWorkspace(Map *m, const char *path) { return FALSE; }
 API BOOL WINAPI MAPGSI_SaveWorkspace(Map *m, const char *path) { return FALSE; }
 
-/* view state; PageScroll directions 0 up, 1 down, 2 left, 3 right (ScrollDirection names no member) */
+/* view state; PageScroll directions 0 up, 1 down, 2 left, 3 right (ScrollDirection) */
 API BOOL WINAPI MAPGSI_GetDatum(Map *m, int *d) { if (!m || !d) return FALSE; *d = m->datum; return TRUE; }
 API BOOL WINAPI MAPGSI_SetDatum(Map *m, int d) { if (!m) return FALSE; m->datum = d; return TRUE; }
 API BOOL WINAPI MAPGSI_GetCenter(Map *m, double *lon, double *lat) { if (!m || !lon || !lat) return FALSE; *lon = m->lon; *lat = m->lat; return TRUE; }

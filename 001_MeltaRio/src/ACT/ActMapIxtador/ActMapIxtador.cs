@@ -277,6 +277,10 @@ namespace ACT.ActMapIxtador
     /// </summary>
     enum ScrollDirection
     {
+        Up = 0, // 上
+        Down = 1, // 下
+        Left = 2, // 左
+        Right = 3, // 右
     }
 
     /// <summary>

@@ -22,8 +22,9 @@ namespace MeltaRio.Views
                 this.Title = Caption.SaveDocument;
             }
 
+            // データの保存は読み込み可能な計算結果のみ、エクスポートはすべてのドキュメント
             var viewModel = Application.Current.Properties["MainViewModel"] as MainViewModel;
-            this.listBoxDocuments.ItemsSource = viewModel.DocumentManager.Documents;
+            this.listBoxDocuments.ItemsSource = withData ? viewModel.DocumentManager.CalcResultDocuments : viewModel.DocumentManager.Documents;
         }
 
         /// <summary>

@@ -382,6 +382,8 @@ namespace MeltaRio.Views
                 this.menuMoveTopLayer.CommandParameter = this.layerView.listViewLayer.SelectedItems;
                 this.layerView.buttonMoveTop.Command = MainViewModel.MoveTopLayerCommand;
                 this.layerView.buttonMoveTop.CommandParameter = this.layerView.listViewLayer.SelectedItems;
+                this.layerView.menuItemMoveTop.Command = MainViewModel.MoveTopLayerCommand;
+                this.layerView.menuItemMoveTop.CommandParameter = this.layerView.listViewLayer.SelectedItems;
                 this.layerView.buttonShowAllLayers.Command = MainViewModel.ShowAllLayersCommand;
                 this.layerView.buttonHideAllLayers.Command = MainViewModel.HideAllLayersCommand;
             }
@@ -525,6 +527,11 @@ namespace MeltaRio.Views
             this.viewModel_.ZoomOut();
         }
 
+        private void PageScroll_Click(object sender, RoutedEventArgs e)
+        {
+            this.viewModel_.PageScroll((ScrollDirection)Enum.Parse(typeof(ScrollDirection), (string)((FrameworkElement)sender).Tag));
+        }
+
         private void Operation_Click(object sender, RoutedEventArgs e)
         {
             switch ((string)((FrameworkElement)sender).Tag)
@@ -578,6 +585,27 @@ namespace MeltaRio.Views
             if (!printed)
             {
                 WpfUtilities.ShowErrorMessage(this, Message.PrintFailed, Caption.Print);
+            }
+        }
+
+        /// <summary>
+        /// 住所または郵便番号(Tag)で検索した地点を選択中のドキュメントに追加する
+        /// </summary>
+        private void MenuAddLocationSearch_Click(object sender, RoutedEventArgs e)
+        {
+            var document = this.viewModel_.SelectedDocument;
+            if (document == null)
+            {
+                return;
+            }
+
+            var searchMode = (SearchMode)Enum.Parse(typeof(SearchMode), (string)((FrameworkElement)sender).Tag);
+            var window = new AddressSearchWindow(Global.Settings.User, searchMode, LocationEntryMode.AddLocation, null, false) { Owner = this };
+            if (window.ShowDialog() == true && window.AddLocation)
+            {
+                this.viewModel_.AddPoint(document.Id, window.PointName, new LonLat(double.Parse(window.Lon), double.Parse(window.Lat)), this);
+                this.viewModel_.DrawMap();
+                this.GetDocumentView()?.UpdateDataGridView();
             }
         }
 
