@@ -38,6 +38,8 @@ namespace MeltaRio.Views
         /// <param name="e"> RoutedEventArgs </param>
         private void ButtonOk_Click(object sender, RoutedEventArgs e)
         {
+            // 入力中の値はフォーカスを失うときに確定するため、先にボタンへフォーカスを移す
+            ((UIElement)sender).Focus();
             this.NewValue = this.upDownValue.Value;
             this.DialogResult = true;
         }

@@ -172,9 +172,9 @@ namespace MeltaRio.Views
         /// </summary>
         private void RadioOrientation_Click(object sender, RoutedEventArgs e)
         {
-            // Both radio buttons raise this on Checked, but only 縦 is bound to Portrait. 横 reaches
-            // Portrait only through 縦 being unchecked in the same group. Exactly one preview image
-            // is left visible.
+            // Both radio buttons raise this on Checked; 縦 is bound to Portrait and 横 to Landscape.
+            // The group unchecks 縦 before 横's Checked is raised, so Portrait is current here.
+            // Exactly one preview image is left visible.
             if (this.viewModel_.Portrait)
             {
                 this.imagePortrait.Visibility = Visibility.Visible;

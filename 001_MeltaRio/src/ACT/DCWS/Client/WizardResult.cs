@@ -3,11 +3,11 @@ namespace ACT.DCWS.Client
     /// <summary>ウィザード画面の結果</summary>
     public enum WizardResult
     {
+        /// <summary>キャンセル（既定値：結果を設定せずに閉じられた場合）</summary>
+        Cancel,
+
         /// <summary>完了</summary>
         OK,
-
-        /// <summary>キャンセル</summary>
-        Cancel,
 
         /// <summary>前へ</summary>
         Prev,
