@@ -434,6 +434,7 @@ namespace ACT.DCWS.Client
         private void CorrectToken(ref string[] tokens, string quote, string separator)
         {
             // 修正（ダブルクオート内にダブルクオートがある場合）
+            bool merged = false;
             for (int i = tokens.Length - 2; i >= 0; i--)
             {
                 // Walks right to left so merging token i with i+1 and shrinking the array never
@@ -443,6 +444,7 @@ namespace ACT.DCWS.Client
                     // The separator removed by the split is put back, so "a,b" split inside quotes
                     // rejoins as one token.
                     tokens[i] = tokens[i] + separator + tokens[i + 1];
+                    merged = true;
                     for (int j = i + 1; j <= tokens.Length - 2; j++)
                     {
                         tokens[j] = tokens[j + 1];
@@ -457,7 +459,7 @@ namespace ACT.DCWS.Client
             {
                 // A token that still starts but does not end with the quote after one pass
                 // triggers another pass.
-                if (value.Length >= quote.Length * 2 && value.StartsWith(quote) && !value.EndsWith(quote))
+                if (merged && value.Length >= quote.Length * 2 && value.StartsWith(quote) && !value.EndsWith(quote))
                 {
                     // A quote found again inside the token means it holds an inner quote pair
                     // rather than an open field, so no further merge is done.
