@@ -500,10 +500,21 @@ namespace ACT.DCWS.Client
         {
             for (int i = 0; i <= this.data_.Length - 1; i++)
             {
-                // Clear fills with empty strings rather than null, which changes what Count
-                // returns afterwards.
-                this.data_[i] = string.Empty;
+                // Clear resets every slot to null, as on construction.
+                this.data_[i] = null;
             }
+
+            // プロパティ初期化
+            this.Tag = string.Empty;
+            this.Lon = string.Empty;
+            this.Lat = string.Empty;
+            this.Node = string.Empty;
+            this.Address = string.Empty;
+            this.ZIPCode = string.Empty;
+            this.AddressCode = string.Empty;
+            this.NewAddress = string.Empty;
+            this.GeoLevel = string.Empty;
+            this.Load = string.Empty;
         }
 
         /// <summary>
@@ -515,8 +526,7 @@ namespace ACT.DCWS.Client
             // 格納している最大データの位置（カラム数）を返す
             for (int i = this.data_.Length - 1; i >= 0; i--)
             {
-                // Empty strings count as data, so after Clear every record reports all 255
-                // columns.
+                // Empty strings count as data.
                 if (this.data_[i] != null)
                 {
                     return i + 1;
