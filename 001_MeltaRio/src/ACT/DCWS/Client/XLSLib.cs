@@ -536,8 +536,9 @@ namespace ACT.DCWS.Client
                 {
                     return result;
                 }
-                // Both branches return false; the method only records the sheet name and never
-                // reports success.
+                // The method only records the sheet name and reports whether Excel could be
+                // enabled for it.
+                result = true;
                 return result;
             }
             catch (System.Exception ex)
