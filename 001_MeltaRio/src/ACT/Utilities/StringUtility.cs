@@ -337,12 +337,13 @@ namespace ACT.Utilities
 			{
 				var str = new StringBuilder(self);
 				var okayMax = max - 3;
-				while (okay > okayMax)
+				while (okay > okayMax && str.Length > 0)
 				{
 					// Removes one character for each byte over the limit, then measures again.
 					// Multi-byte characters can remove more than is needed, which is why the loop
 					// checks again.
-					str.Remove(str.Length - (okay - okayMax), okay - okayMax);
+					var count = Math.Min(okay - okayMax, str.Length);
+					str.Remove(str.Length - count, count);
 					okay = encoding.GetByteCount(str.ToString());
 				}
 				return str.Append("...").ToString();
