@@ -127,10 +127,13 @@ namespace ACT.Utilities
 				try
 				{
 					// The delete is recursive. Errors other than a missing folder are passed to
-					// the caller.
+					// the caller, except when running from the finalizer.
 					Directory.Delete(this.DirInfo.FullName, true);
 				}
 				catch (DirectoryNotFoundException)
+				{
+				}
+				catch (Exception) when (!disposing)
 				{
 				}
 			}
