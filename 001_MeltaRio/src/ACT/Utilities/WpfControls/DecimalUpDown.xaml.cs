@@ -98,7 +98,7 @@ namespace ACT.Utilities.WpfControls
         /// </summary>
         public static readonly DependencyProperty IncrementProperty =
             DependencyProperty.Register("Increment", typeof(decimal), typeof(DecimalUpDown),
-            new FrameworkPropertyMetadata((decimal)1, OnValueChanged));
+            new FrameworkPropertyMetadata((decimal)1));
 
         /// <summary>
         /// 小数UpDownの増減値
