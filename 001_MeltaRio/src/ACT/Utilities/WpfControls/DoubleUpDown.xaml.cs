@@ -97,7 +97,7 @@ namespace ACT.Utilities.WpfControls
         /// </summary>
         public static readonly DependencyProperty IncrementProperty =
             DependencyProperty.Register("Increment", typeof(double), typeof(DoubleUpDown),
-            new FrameworkPropertyMetadata((double)1, OnValueChanged));
+            new FrameworkPropertyMetadata((double)1));
 
         /// <summary>
         /// 小数UpDownの増減値
