@@ -68,14 +68,14 @@ internal sealed class DevMode : IDisposable
     {
         var sourceDevMode =
             (DEVMODE)Marshal.PtrToStructure(info.pDevMode, typeof(DEVMODE))!;
-        // The copy covers the public part, the driver-private tail (dmDriverExtra) and 100 spare
-        // bytes, so driver data survives the copy.
+        // The buffer holds the public part, the driver-private tail (dmDriverExtra) and 100 spare
+        // bytes; the first two are copied, so driver data survives the copy.
         var length = sourceDevMode.dmSize + sourceDevMode.dmDriverExtra + 100;
         handle_ = Marshal.AllocHGlobal(length);
 
         var p = ApiMethods.GlobalLock(handle_);
         try {
-            ApiMethods.CopyMemory(p, info.pDevMode, new IntPtr(length));
+            ApiMethods.CopyMemory(p, info.pDevMode, new IntPtr(sourceDevMode.dmSize + sourceDevMode.dmDriverExtra));
         }
         finally {
             ApiMethods.GlobalUnlock(handle_);
