@@ -250,9 +250,9 @@ namespace MeltaRio.Models
 				ConvertDatum(oldDatum, newDatum, record);
 			}
 
-			Layer.MoveMarkers(StartRecords);
-			Layer.MoveMarkers(EndRecords);
-			Layer.UpdateAllLabel();
+			Layer?.MoveMarkers(StartRecords);
+			Layer?.MoveMarkers(EndRecords);
+			Layer?.UpdateAllLabel();
 		}
 
 		///<inheritdoc/>
