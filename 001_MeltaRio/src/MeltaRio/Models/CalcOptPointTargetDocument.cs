@@ -200,7 +200,7 @@ namespace MeltaRio.Models
             }
         }
         /// <summary>
-        /// Unlike the other map updates, this dereferences Layer without a null check.
+        /// Like the other map updates, this skips the map when no Layer is attached.
         /// </summary>
         public override void UpdateDatum(int oldDatum, int newDatum)
         {
@@ -209,8 +209,8 @@ namespace MeltaRio.Models
                 ConvertDatum(oldDatum, newDatum, target);
             }
 
-            Layer.MoveMarkers(TargetRecords);
-            Layer.UpdateAllLabel();
+            Layer?.MoveMarkers(TargetRecords);
+            Layer?.UpdateAllLabel();
         }
 
         public override void AddAllMapObjects()
