@@ -192,7 +192,7 @@ namespace MeltaRio.Models
             }
         }
         /// <summary>
-        /// Layer is dereferenced here without a null check.
+        /// The map is touched only if a layer exists.
         /// </summary>
         public override void UpdateDatum(int oldDatum, int newDatum)
         {
@@ -201,8 +201,8 @@ namespace MeltaRio.Models
                 ConvertDatum(oldDatum, newDatum, target);
             }
 
-            Layer.MoveMarkers(LocRecords);
-            Layer.UpdateAllLabel();
+            Layer?.MoveMarkers(LocRecords);
+            Layer?.UpdateAllLabel();
         }
 
         public override void AddAllMapObjects()
