@@ -869,10 +869,10 @@ namespace MeltaRio.Models
           if( !value )
           {
             Global.ActMapIxtador.SetLayerSelectable( Map, MarkerLayerId, false );
-            if( Selectable )
-            {
-              Global.ActMapIxtador.SetLayerSelectable( Map, MarkerLayerId, Selectable );
-            }
+          }
+          else if( Selectable )
+          {
+            Global.ActMapIxtador.SetLayerSelectable( Map, MarkerLayerId, Selectable );
           }
 
           if( !String.IsNullOrEmpty( LineLayerId ) )
