@@ -109,7 +109,7 @@ namespace MeltaRio.Models
                 this.LabelSettings.Settings.AddRange(locationDocumentExp.LabelSettings);
             }
             // Coordinates are converted only when the datum in the file differs from the current
-            // global datum. This step uses Layer without a null check.
+            // global datum. This step skips the layer when none exists.
             if (Global.Settings.Datum != locationDocumentExp.Datum)
             {
                 // 世界測地系変換
@@ -357,9 +357,9 @@ namespace MeltaRio.Models
                 ConvertDatum(oldDatum, newDatum, record);
             }
 
-            // Layer is dereferenced without a null check here, unlike the other layer calls.
-            this.Layer.MoveMarkers(this.records_);
-            this.Layer.UpdateAllLabel();
+            // Layer may be missing here, as in the other layer calls.
+            this.Layer?.MoveMarkers(this.records_);
+            this.Layer?.UpdateAllLabel();
         }
 
         /// <summary>
