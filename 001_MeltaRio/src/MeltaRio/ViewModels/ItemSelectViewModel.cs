@@ -210,6 +210,7 @@ namespace MeltaRio.ViewModels
             {
                 // Selected is cleared so the flag matches the list the item sits in.
                 item.Selected = false;
+                item.Index = this.LeftItems.Count + this.RightItems.Count;
                 RightItems.Add(item);
             }
 
