@@ -79,7 +79,7 @@ namespace MeltaRio.ViewModels
 		private DevMode devMode_ = null;
 		private DevNames devNames_ = null;
 
-		private bool disposed_ = true;
+		private bool disposed_ = false;
 
 		public PrintViewModel()
 		{
@@ -122,14 +122,15 @@ namespace MeltaRio.ViewModels
 		public bool ShowPrinterProperty( Window window )
 		{
 			bool ret = false;
-			// Pushes the selected paper, tray and orientation into devMode_ first, so the dialog
-			// opens with them. This needs devMode_ to be non-null.
-			this.UpdateSettings();
 
-			if( string.IsNullOrEmpty( SelectedPrinter ) )
+			if( string.IsNullOrEmpty( SelectedPrinter ) || this.devMode_ == null )
 			{
 				return ret;
 			}
+
+			// Pushes the selected paper, tray and orientation into devMode_ first, so the dialog
+			// opens with them. This needs devMode_ to be non-null.
+			this.UpdateSettings();
 
 			using( PrinterHandle printer = PrinterHandle.OpenPrinter( SelectedPrinter ) )
 			{
@@ -911,8 +912,14 @@ namespace MeltaRio.ViewModels
 				return;
 			}
 
-			this.devMode_.Dispose();
-			this.devNames_.Dispose();
+			if( this.devMode_ != null )
+			{
+				this.devMode_.Dispose();
+			}
+			if( this.devNames_ != null )
+			{
+				this.devNames_.Dispose();
+			}
 
 			this.disposed_ = true;
 		}
