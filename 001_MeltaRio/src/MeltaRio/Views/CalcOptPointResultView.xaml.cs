@@ -906,7 +906,7 @@ namespace MeltaRio.Views
 				else {
 					dataGrid = this.dataGridTarget;
 				}
-				viewModel_.AddCalcCircleCenter(dataGrid);
+				viewModel_.AddCalcCircleTarget(dataGrid);
 			}
 		}
 
