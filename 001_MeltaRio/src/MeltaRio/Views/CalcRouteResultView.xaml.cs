@@ -43,7 +43,8 @@ namespace MeltaRio.Views
             // Items are refreshed before scrolling so the rows reflect any change to the records.
             // With an empty list SelectedItem is null.
             this.dataGridLoc.Items.Refresh();
-            this.dataGridLoc.ScrollIntoView(this.dataGridLoc.SelectedItem);
+            if (this.dataGridLoc.SelectedItem != null)
+                this.dataGridLoc.ScrollIntoView(this.dataGridLoc.SelectedItem);
             // The location tab is brought to the front so the selection is visible. The tab change
             // handler then loads the location state.
             this.tabControlResult.SelectedIndex = 0;
@@ -162,8 +163,13 @@ namespace MeltaRio.Views
         {
             ViewColumnData.UpdateViewColumns(Global.Settings.ShowLocationColumns, this.dataGridLoc);
 
-            // Selection is restored before ItemsSource is replaced below. The saved records are
-            // the same instances held in LocRecords, so they still match rows of the new view.
+            // The default collection view is shared for a given list. Any sort left on it by
+            // SortingDataGrid therefore carries over, and only the header arrow has to be set
+            // again below.
+            this.dataGridLoc.ItemsSource = CollectionViewSource.GetDefaultView(this.doc_.LocRecords);
+
+            // Selection is restored after ItemsSource is replaced above. The saved records are
+            // the same instances held in LocRecords, so they match rows of the new view.
             if (this.doc_.SelectedLocRecords.Count > 0)
             {
                 foreach (var record in this.doc_.SelectedLocRecords)
@@ -193,10 +199,6 @@ namespace MeltaRio.Views
                         () => this.dataGridLoc.ScrollIntoView(this.doc_.SelectedLocRecords[0])));
             }
 
-            // The default collection view is shared for a given list. Any sort left on it by
-            // SortingDataGrid therefore carries over, and only the header arrow has to be set
-            // again below.
-            this.dataGridLoc.ItemsSource = CollectionViewSource.GetDefaultView(this.doc_.LocRecords);
             // An empty PropertyName means no column was sorted when the state was saved. In that
             // case no arrow is shown.
             if (!string.IsNullOrEmpty(this.doc_.LocSortDescription.PropertyName))
@@ -217,6 +219,8 @@ namespace MeltaRio.Views
         private void LoadViewTrdState()
         {
             ViewColumnData.UpdateViewColumns(Global.Settings.ShowTrdColumns, this.dataGridTrd);
+
+            this.dataGridTrd.ItemsSource = CollectionViewSource.GetDefaultView(this.doc_.TrdRecords);
 
             if (this.doc_.SelectedTrdRecords.Count > 0)
             {
@@ -241,7 +245,6 @@ namespace MeltaRio.Views
                         () => this.dataGridTrd.ScrollIntoView(this.doc_.SelectedTrdRecords[0])));
             }
 
-            this.dataGridTrd.ItemsSource = CollectionViewSource.GetDefaultView(this.doc_.TrdRecords);
             if (!string.IsNullOrEmpty(this.doc_.TrdSortDescription.PropertyName))
             {
                 for (int i = 0; i < this.dataGridTrd.Columns.Count; ++i)
@@ -258,6 +261,8 @@ namespace MeltaRio.Views
         private void LoadViewRnState()
         {
             ViewColumnData.UpdateViewColumns(Global.Settings.ShowRnColumns, this.dataGridRn);
+
+            this.dataGridRn.ItemsSource = CollectionViewSource.GetDefaultView(this.doc_.RnRecords);
 
             if (this.doc_.SelectedRnRecords.Count > 0)
             {
@@ -282,7 +287,6 @@ namespace MeltaRio.Views
                         () => this.dataGridRn.ScrollIntoView(this.doc_.SelectedRnRecords[0])));
             }
 
-            this.dataGridRn.ItemsSource = CollectionViewSource.GetDefaultView(this.doc_.RnRecords);
             if (!string.IsNullOrEmpty(this.doc_.RnSortDescription.PropertyName))
             {
                 for (int i = 0; i < this.dataGridRn.Columns.Count; ++i)
