@@ -70,7 +70,10 @@ namespace MeltaRio.Views
             }
             dataGridTarget.Items.Refresh();
             // With an empty list, SelectedItem is null after UnselectAll.
-            dataGridTarget.ScrollIntoView(dataGridTarget.SelectedItem);
+            if (dataGridTarget.SelectedItem != null)
+            {
+                dataGridTarget.ScrollIntoView(dataGridTarget.SelectedItem);
+            }
         }
 
         /// <summary>
