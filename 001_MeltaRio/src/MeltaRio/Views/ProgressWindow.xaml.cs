@@ -258,12 +258,11 @@ namespace MeltaRio.Views {
         /// <param name="sender">イベント発生原のオブジェクト</param>
         /// <param name="e">UnobservedTaskExceptionEventArgs</param>
         private static void TaskScheduler_UnobservedTaskException(object sender, UnobservedTaskExceptionEventArgs e) {
-            // Each inner exception is written out, and then the aggregate is rethrown from the
-            // finalizer thread.
+            // Each inner exception is written out, and then the aggregate is marked as observed.
             foreach (var ex in e.Exception.Flatten().InnerExceptions) {
                 System.Console.WriteLine(ex.ToString());
             }
-            throw e.Exception;
+            e.SetObserved();
         }
 
         #endregion
