@@ -68,13 +68,13 @@ namespace MeltaRio.Views {
         /// <summary>Splitterを更新する</summary>
         private void UpdateSplitter() {
             // The rows split as level : (18 - level) on an 18-step scale; for example, level 6
-            // gives 33.3* above and 66.7* below. Level 19 would give the lower row a negative star
-            // value.
+            // gives 33.3* above and 66.7* below. Level 19 is drawn the same as level 18.
+            double level = Math.Min((double)this.ZoomLevel, 18.0);
             this.rowUpper.Height =
-                    new System.Windows.GridLength(100.0 * ((double)this.ZoomLevel / 18.0),
+                    new System.Windows.GridLength(100.0 * (level / 18.0),
                                                   System.Windows.GridUnitType.Star);
             this.rowLower.Height =
-                    new System.Windows.GridLength(100.0 * ((18.0 - (double)this.ZoomLevel) / 18.0),
+                    new System.Windows.GridLength(100.0 * ((18.0 - level) / 18.0),
                                                   System.Windows.GridUnitType.Star);
         }
 
