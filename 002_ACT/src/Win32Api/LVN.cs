@@ -5,5 +5,5 @@ namespace ACT.Win32Api;
 internal static class LVN
 {
     public const int FIRST = (0 - 100);
-    public const int ENDSCROLL = (LVN.FIRST - 8);
+    public const int ENDSCROLL = (LVN.FIRST - 81);
 }
