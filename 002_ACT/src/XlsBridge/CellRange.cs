@@ -90,8 +90,8 @@ namespace ACT.XlsBridge
 			get
 			{
 				// -1 here means the count is unknown until the range is resolved against a sheet.
-				// Note that an auto or max end cell is not checked here.
-				if (this.startCell_.IsAutoRow() || this.startCell_.IsMaxRow())
+				// An auto or max end cell also gives -1.
+				if (this.startCell_.IsAutoRow() || this.startCell_.IsMaxRow() || this.endCell_.IsAutoRow() || this.endCell_.IsMaxRow())
 				{
 					return -1;
 				}
@@ -107,7 +107,7 @@ namespace ACT.XlsBridge
 		{
 			get
 			{
-				if (this.startCell_.IsAutoColumn() || this.startCell_.IsMaxColumn())
+				if (this.startCell_.IsAutoColumn() || this.startCell_.IsMaxColumn() || this.endCell_.IsAutoColumn() || this.endCell_.IsMaxColumn())
 				{
 					return -1;
 				}
