@@ -179,9 +179,9 @@ namespace ACT.XlsBridge
 								//"デリミタだった場合のみ
 								if (str[index + 1] == delimiter)
 								{
-									// Doubled quotes inside the field are returned as-is. For
-									// example, "a""b" yields a""b, not a"b.
-									fields.Add(str.Substring(pos + 1, index - pos - 1));
+									// Doubled quotes inside the field are collapsed. For
+									// example, "a""b" yields a"b.
+									fields.Add(str.Substring(pos + 1, index - pos - 1).Replace("\"\"", "\""));
 									pos = index + 2;
 									isComp2 = true;
 								}
@@ -200,7 +200,7 @@ namespace ACT.XlsBridge
 							}
 							else
 							{
-								fields.Add(str.Substring(pos + 1, index - pos - 1));
+								fields.Add(str.Substring(pos + 1, index - pos - 1).Replace("\"\"", "\""));
 								pos = index + 1;
 								isComp2 = true;
 								break;
