@@ -284,9 +284,8 @@ namespace MeltaRio.Views
                 Console.WriteLine(ex.ToString());
             }
 
-            // Re-throwing here escalates any unobserved task exception into a crash, after its
-            // details have been written to the console.
-            throw e.Exception;
+            // The details have been written to the console; the exception is marked as observed.
+            e.SetObserved();
         }
     }
 }
