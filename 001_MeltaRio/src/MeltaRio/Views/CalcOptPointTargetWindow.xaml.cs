@@ -86,7 +86,10 @@ namespace MeltaRio.Views
 				this.dataGridTarget.SelectedItems.Add(record);
 			}
 			this.dataGridTarget.Items.Refresh();
-			this.dataGridTarget.ScrollIntoView(this.dataGridTarget.SelectedItem);
+			if (this.dataGridTarget.SelectedItem != null)
+			{
+				this.dataGridTarget.ScrollIntoView(this.dataGridTarget.SelectedItem);
+			}
 		}
 
 		/// <summary>

@@ -76,9 +76,11 @@ namespace MeltaRio.Views
             // Refresh runs before ScrollIntoView so the rows are regenerated before the grid
             // scrolls to the selected item.
             dataGridRecord.Items.Refresh();
-            // With an empty list SelectedItem is null; the scroll then depends on how the grid
-            // handles a null item.
-            dataGridRecord.ScrollIntoView(dataGridRecord.SelectedItem);
+            // With an empty list SelectedItem is null and there is nothing to scroll to.
+            if (dataGridRecord.SelectedItem != null)
+            {
+                dataGridRecord.ScrollIntoView(dataGridRecord.SelectedItem);
+            }
         }
 
         /// <summary>
