@@ -256,9 +256,10 @@ namespace MeltaRio.Views
                 ViewColumnData.UpdateViewColumns(Global.Settings.ShowLocationColumns, this.dataGridTarget);
                 ViewColumnData.UpdateViewColumns(Global.Settings.ShowCenterColumns, this.dataGridCenter);
 
-                // Selection is restored before ItemsSource is replaced below; the selected records
-                // are the same objects as in TargetRecords, so they are expected to stay selected
-                // in the new view.
+                this.dataGridTarget.ItemsSource = CollectionViewSource.GetDefaultView(this.doc_.TargetRecords);
+
+                // Selection is restored after ItemsSource is replaced above; the selected records
+                // are the same objects as in TargetRecords, so they match rows of the new view.
                 if (this.doc_.SelectedTargetRecords.Count > 0)
                 {
                     foreach (Record item in this.doc_.SelectedTargetRecords)
@@ -297,7 +298,6 @@ namespace MeltaRio.Views
                 // The sort indicator is restored only after ItemsSource is set to the default
                 // view, because replacing ItemsSource resets the columns' SortDirection; setting
                 // it earlier would be lost.
-                this.dataGridTarget.ItemsSource = CollectionViewSource.GetDefaultView(this.doc_.TargetRecords);
                 if (!string.IsNullOrEmpty(this.doc_.TargetSortDescription.PropertyName))
                 {
                     for (int i = 0; i < this.dataGridTarget.Columns.Count; ++i)

@@ -237,6 +237,10 @@ namespace MeltaRio.Views
                 ViewColumnData.UpdateViewColumns(Global.Settings.ShowCenterColumns, dataGridCenter);
 
                 // 表示用ドキュメントのデータバインド
+                // The target grid is bound here to the default collection view of TargetRecords
+                // rather than in XAML, so the sort restored below and the Sorting handler work on
+                // the same shared view of this document's list.
+                dataGridTarget.ItemsSource = System.Windows.Data.CollectionViewSource.GetDefaultView(doc_.TargetRecords);
                 //// 選択行
                 if(doc_.SelectedTargetRecords.Count > 0)
                 {
@@ -270,10 +274,6 @@ namespace MeltaRio.Views
                     Dispatcher.BeginInvoke(DispatcherPriority.Render, new Action(
                         () => { dataGridTarget.ScrollIntoView(doc_.SelectedTargetRecords[0]); }));
                 }
-                // The target grid is bound here to the default collection view of TargetRecords
-                // rather than in XAML, so the sort restored below and the Sorting handler work on
-                // the same shared view of this document's list.
-                dataGridTarget.ItemsSource = System.Windows.Data.CollectionViewSource.GetDefaultView(doc_.TargetRecords);
 
                 // Only the column's sort arrow is restored here; the saved description is not
                 // added to the view's SortDescriptions in this method.

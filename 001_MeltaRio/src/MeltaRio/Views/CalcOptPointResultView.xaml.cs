@@ -223,6 +223,9 @@ namespace MeltaRio.Views
 				ViewColumnData.UpdateViewColumns(Global.Settings.ShowOptPointColumns, this.dataGridTarget);
 				ViewColumnData.UpdateViewColumns(Global.Settings.ShowCenterColumns, this.dataGridCenter);
 
+				// アイテムソース
+				this.dataGridTarget.ItemsSource = CollectionViewSource.GetDefaultView(doc_.TargetRecords);
+
 				// 選択アイテム
 				if (doc_.SelectedTargetRecords.Count > 0) {
 					foreach (var record in doc_.SelectedTargetRecords) {
@@ -237,9 +240,8 @@ namespace MeltaRio.Views
 
 				// 表示
 				if (doc_.ScrollOffset1 != null) {
-					// The scroll is deferred to Render priority because the new ItemsSource below
-					// is not yet applied or laid out. Scrolling at once would bravedor on the old
-					// rows or on a grid with no extent.
+					// The scroll is deferred to Render priority because the new ItemsSource above
+					// is not yet laid out. Scrolling at once would act on a grid with no extent.
 					this.Dispatcher.BeginInvoke(
 						System.Windows.Threading.DispatcherPriority.Render,
 						new Action(() => {
@@ -257,8 +259,6 @@ namespace MeltaRio.Views
 						}));
 				}
 
-				// アイテムソース
-				this.dataGridTarget.ItemsSource = CollectionViewSource.GetDefaultView(doc_.TargetRecords);
 				SortDescription sortDesc;
 				sortDesc = doc_.TargetSortDescription;
 				// Only the column arrow is set here. The collection order comes from the shared

@@ -231,8 +231,12 @@ namespace MeltaRio.Views
                 // because they refer to the columns by position.
                 ViewColumnData.UpdateViewColumns(doc_.ViewColumns, dataGridRecord);
 
-                // The saved records are added before ItemsSource is set below. The selection
-                // relies on the grid accepting those items once the source contains them.
+                // The default collection view is shared by every user of doc_.Records, so any sort
+                // applied through it is seen by all of them.
+                dataGridRecord.ItemsSource = CollectionViewSource.GetDefaultView(doc_.Records);
+
+                // The saved records are added after ItemsSource is set above, so the grid holds
+                // them when they are selected.
                 if (doc_.SelectedRecords.Count > 0)
                 {
                     foreach (var x in doc_.SelectedRecords)
@@ -260,9 +264,6 @@ namespace MeltaRio.Views
                     }));
                 }
 
-                // The default collection view is shared by every user of doc_.Records, so any sort
-                // applied through it is seen by all of them.
-                dataGridRecord.ItemsSource = CollectionViewSource.GetDefaultView(doc_.Records);
                 var sortDescription = doc_.SortDescription;
                 // Only the header arrow is restored here; the sort itself is assumed to be kept on
                 // the shared default view. The property name is matched against SortMemberPath,
