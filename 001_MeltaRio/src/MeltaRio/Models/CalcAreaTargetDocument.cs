@@ -294,11 +294,11 @@ namespace MeltaRio.Models
             {
                 ConvertDatum(oldDatum, newDatum, record);
             }
-            Layer.MoveMarkers(CenterRecords);
-            Layer.MoveMarkers(TargetRecords);
+            Layer?.MoveMarkers(CenterRecords);
+            Layer?.MoveMarkers(TargetRecords);
             // Labels are redrawn after the markers move, so a label can show the converted
             // longitude and latitude.
-            Layer.UpdateAllLabel();
+            Layer?.UpdateAllLabel();
         }
 
         /// <summary>

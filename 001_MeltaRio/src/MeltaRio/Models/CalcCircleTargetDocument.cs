@@ -287,11 +287,11 @@ namespace MeltaRio.Models
             {
                 ConvertDatum(oldDatum, newDatum, record);
             }
-            Layer.MoveMarkers(CenterRecords);
-            Layer.MoveMarkers(TargetRecords);
+            Layer?.MoveMarkers(CenterRecords);
+            Layer?.MoveMarkers(TargetRecords);
             // Labels are redrawn after the markers move, so they can show the converted
             // coordinates.
-            Layer.UpdateAllLabel();
+            Layer?.UpdateAllLabel();
         }
 
         /// <summary>
