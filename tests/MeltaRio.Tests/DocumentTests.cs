@@ -45,6 +45,27 @@ namespace MeltaRio.Tests
             }
         }
 
+        [Fact]
+        public void ALocationListSavedInTheOtherDatumLoadsBeforeItsLayerIsMade()
+        {
+            // LoadDocumentCommand and LoadWorkspaceCommand load a document first and make its layer after.
+            Global.Settings = new Settings { Datum = 0 };
+            var doc = new DocumentManager().CreateDefaultLocationDocument();
+            var path = Path.GetTempFileName();
+            try
+            {
+                doc.Save(path, true);
+                Global.Settings.Datum = 1;
+                var loaded = new LocationDocument { Id = "d2" };
+                loaded.Load(path, true);
+                Assert.Equal("登録した地点", loaded.Name);
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
         [Theory]
         [InlineData(true)]
         [InlineData(false)]

@@ -84,6 +84,27 @@ namespace MeltaRio.Tests
         }
 
         [Fact]
+        public void AnUnclosedQuoteInTheLastFieldIsImportedAsItStands()
+        {
+            var csv = Path.GetTempFileName();
+            try
+            {
+                File.WriteAllText(csv, "名称,経度,緯度\r\n大阪,135.4959,\"34.7025\r\n", Sjis);
+                var ul = Create(csv, ModelFileType.Csv, 1);
+                // Such a line once sent the token correction into endless recursion: a thread with a small stack
+                // ends it at once, so that it fails instead of hanging the run.
+                var import = new System.Threading.Thread(() => Call(ul, "ImportTextFile", ","), 256 * 1024);
+                import.Start();
+                Assert.True(import.Join(TimeSpan.FromSeconds(30)));
+                Assert.Equal("\"34.7025", Assert.Single(ul.Record).Lat);
+            }
+            finally
+            {
+                File.Delete(csv);
+            }
+        }
+
+        [Fact]
         public void AnIndexPastTheColumnsIsRefused()
         {
             var csv = Path.GetTempFileName();

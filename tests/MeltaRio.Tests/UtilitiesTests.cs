@@ -35,6 +35,16 @@ namespace MeltaRio.Tests
         }
 
         [Fact]
+        public void ALongLabelIsCutToItsByteLimit()
+        {
+            // Map labels are cut to 255 Shift_JIS bytes, one character for each byte over; 300 full-width
+            // characters are 600 bytes.
+            var label = Utilities.TrimLabelString(new string('地', 300));
+            Assert.EndsWith("...", label);
+            Assert.InRange(Encoding.GetEncoding(932).GetByteCount(label), 3, 255);
+        }
+
+        [Fact]
         public void VincentyGivesTheMeridianArcOfOneDegree()
         {
             // GRS80: the meridian arc from the equator to 1°N is 110574.389 m.
