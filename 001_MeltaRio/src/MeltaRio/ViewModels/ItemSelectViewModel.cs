@@ -16,7 +16,6 @@ namespace MeltaRio.ViewModels
         private ObservableCollection<ItemData> selectedItems_ = new ObservableCollection<ItemData>();
         private ObservableCollection<ItemData> restItems_ = new ObservableCollection<ItemData>();
 
-        #region #439 [IXTADOR] DcwsClientIxtador から IXTADOR への値の連携機能を強化
         #region プロパティ
         /// <summary>
         /// 備考
@@ -134,7 +133,6 @@ namespace MeltaRio.ViewModels
                 right[i].Index = this.LeftItems.Count + i;
             }
         }
-        #endregion
         #endregion
 
         /// <summary>
