@@ -159,7 +159,7 @@ namespace MeltaRio.Views
         }
 
         /// <summary>
-        /// 一括クリアボタン 押下処理
+        /// 削除ボタン 押下処理
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
