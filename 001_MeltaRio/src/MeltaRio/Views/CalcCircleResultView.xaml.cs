@@ -282,13 +282,11 @@ namespace MeltaRio.Views
                 {
                     for(int i = 0; i < dataGridTarget.Columns.Count; i++)
                     {
-                        sortDescription = doc_.TargetSortDescription;
                         // A column is matched by its SortMemberPath against the saved property
                         // name, so a column whose path has changed since the state was saved gets
                         // no sort arrow.
-                        if(sortDescription.PropertyName == (string)dataGridTarget.Columns[i].SortMemberPath)
+                        if(sortDescription.PropertyName == dataGridTarget.Columns[i].SortMemberPath)
                         {
-                            sortDescription = doc_.TargetSortDescription;
                             dataGridTarget.Columns[i].SortDirection = sortDescription.Direction;
                             break;
                         }

@@ -259,15 +259,12 @@ namespace MeltaRio.Views
 						}));
 				}
 
-				SortDescription sortDesc;
-				sortDesc = doc_.TargetSortDescription;
+				SortDescription sortDesc = doc_.TargetSortDescription;
 				// Only the column arrow is set here. The collection order comes from the shared
 				// default view, which keeps the order it had when this document was last shown.
 				if (!string.IsNullOrEmpty(sortDesc.PropertyName)) {
 					for (int i = 0; i < this.dataGridTarget.Columns.Count; i++) {
-						sortDesc = doc_.TargetSortDescription;
 						if (sortDesc.PropertyName == this.dataGridTarget.Columns[i].SortMemberPath) {
-							sortDesc = doc_.TargetSortDescription;
 							this.dataGridTarget.Columns[i].SortDirection = sortDesc.Direction;
 							break;
 						}
