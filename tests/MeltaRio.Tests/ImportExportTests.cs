@@ -75,6 +75,15 @@ namespace MeltaRio.Tests
                 var back = Create(tsv, ModelFileType.Tsv, 1);
                 Call(back, "ImportTextFile", "\t");
                 Assert.Equal(ul.Record.Select(r => r.Tag + r.Lon + r.Lat), back.Record.Select(r => r.Tag + r.Lon + r.Lat));
+
+                // Left at the constructor's empty quote, the export encloses in the import's default quote.
+                ul.FilePath = csv;
+                ul.Format = ModelFileType.Csv;
+                ul.Quote = string.Empty;
+                Call(ul, "PrivateExport");
+                back = Create(csv, ModelFileType.Csv, 1);
+                Call(back, "ImportTextFile", ",");
+                Assert.Equal("本社,東京", back.Record[0].Tag);
             }
             finally
             {

@@ -200,6 +200,11 @@ namespace MeltaRio.Tests
             Assert.Equal($"\"東京\",\"{dists[0, 0]}\",\"{dists[0, 1]}\"", lines[1]);
             Assert.InRange(int.Parse(dists[0, 1], System.Globalization.NumberStyles.AllowThousands), 300, 800);
             Assert.InRange(int.Parse(times[2, 0], System.Globalization.NumberStyles.AllowThousands), 1000, 3000);
+
+            // A name with braces is written as it stands.
+            target.StartRecords[0].Name = "東京{本社}";
+            lines = (List<string>)Call("CreateTwoPointResults", target, Call("GetFileType", "two.csv"), times, dists, true);
+            Assert.StartsWith("\"1\",\"東京{本社}\",\"札幌\",", lines[1]);
         }
 
         [Fact]

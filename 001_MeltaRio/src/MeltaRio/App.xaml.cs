@@ -157,6 +157,8 @@ namespace MeltaRio
 #if DEBUG
                 Debugger.Break();
 #endif
+                WpfUtilities.ShowErrorMessage(null, Message.UnhandledException, Caption.Error);
+                Shutdown(1);
             }
         }
 

@@ -778,7 +778,7 @@ namespace MeltaRio.Commands
             foreach (var endRecord in docCalc.EndRecords)
             {
                 titleLine.Append(delimiter);
-                titleLine.AppendFormat(dq + endRecord.Name + dq);
+                titleLine.Append(dq + endRecord.Name + dq);
             }
 
             resultList.Add(titleLine.ToString());
@@ -787,7 +787,7 @@ namespace MeltaRio.Commands
             // Row i follows StartRecords[i], which matches how the matrices were indexed.
             for (var i = 0; i < results.GetLength(0); i++)
             {
-                titleLine.AppendFormat(dq + docCalc.StartRecords[i].Name + dq);
+                titleLine.Append(dq + docCalc.StartRecords[i].Name + dq);
 
                 for (var j = 0; j < results.GetLength(1); j++)
                 {
@@ -850,9 +850,9 @@ namespace MeltaRio.Commands
                 {
                     titleLine.AppendFormat(dq + count + dq);
                     titleLine.Append(delimiter);
-                    titleLine.AppendFormat(dq + docCalc.StartRecords[i].Name + dq);
+                    titleLine.Append(dq + docCalc.StartRecords[i].Name + dq);
                     titleLine.Append(delimiter);
-                    titleLine.AppendFormat(dq + docCalc.EndRecords[j].Name + dq);
+                    titleLine.Append(dq + docCalc.EndRecords[j].Name + dq);
                     titleLine.Append(delimiter);
                     titleLine.AppendFormat(dq + dists[i, j] + dq);
                     titleLine.Append(delimiter);
@@ -1051,7 +1051,7 @@ namespace MeltaRio.Commands
 
             sb.AppendFormat(dq + name + dq);
             sb.Append(delimiter);
-            sb.AppendFormat(dq + value + dq);
+            sb.Append(dq + value + dq);
 
             return sb.ToString();
         }

@@ -1001,11 +1001,12 @@ namespace ACT.DCWS.Client
         private StringBuilder CreateExportString(string separator)
         {
             StringBuilder str = new StringBuilder();
+            string quote = this.GetQuote();
 
             for (int i = 0; i <= this.CalcInfos.Count - 1; i++)
             {
                 // Calculation rows come first, as name and value pairs, and are always quoted.
-                string oneLine = this.EncloseQuote(CalcInfos[i].Name, this.Quote, separator, true) + separator + this.EncloseQuote(CalcInfos[i].Value, this.Quote, separator, true);
+                string oneLine = this.EncloseQuote(CalcInfos[i].Name, quote, separator, true) + separator + this.EncloseQuote(CalcInfos[i].Value, quote, separator, true);
 
                 // The first appended line gets StartRecord-1 leading line breaks and each later
                 // line one, so the output begins at StartRecord.
@@ -1021,7 +1022,7 @@ namespace ACT.DCWS.Client
                     // Leading separators shift the row so its first field lands at column
                     // StartField.
                     StringUtility.Append(topLine, separator, !StringUtility.IsEmpty(topLine) ? 1 : this.StartField - 1);
-                    topLine.Append(this.EncloseQuote(this.Field[i].Name, this.Quote, separator, true));
+                    topLine.Append(this.EncloseQuote(this.Field[i].Name, quote, separator, true));
                 }
 
                 StringUtility.Append(str, "\r\n", !StringUtility.IsEmpty(str) ? 1 : this.StartRecord - 1);
@@ -1036,7 +1037,7 @@ namespace ACT.DCWS.Client
                     string value = this.Record[i][j];
                     // Data values are quoted only for columns that were quoted on import, or when
                     // their content forces it.
-                    value = this.EncloseQuote(value, this.Quote, separator, this.Field[j].Quote);
+                    value = this.EncloseQuote(value, quote, separator, this.Field[j].Quote);
 
                     StringUtility.Append(oneLine, separator, !StringUtility.IsEmpty(oneLine) ? 1 : this.StartField - 1);
                     oneLine.Append(value);
